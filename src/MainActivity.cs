@@ -1,0 +1,931 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.OS;
+using Android.Gms.Ads;
+using Java.Util;
+using Android.Text;
+using Xamarin.Essentials;
+using static Android.Gms.Ads.Initialization.IOnInitializationCompleteListener;
+using Android.Gms.Ads.Initialization;
+using System.Threading.Tasks;
+using Plugin.CurrentActivity;
+using Android.Gms.Ads.Rewarded;
+using Android.Views.Animations;
+using Android.Text.Method;
+using Android.Print;
+using Android.Preferences;
+using Android.Graphics;
+using Android.Util;
+using Plugin.StoreReview;
+using Plugin.InAppBilling;
+using Android.Content.PM;
+using Plugin.Share;
+using AYP;
+using static MainPage.Ads;
+using static AYP.Mindfulness;
+using static AYP.Theories;
+using static AreYouPsychic.AdManager;
+using static MainPage.LevelTree;
+using AreYouPsychic;
+using Firebase;
+using MainPage;
+using Android.Hardware.Display;
+
+namespace Android_AYP2
+{
+    [Activity(Label = "Are You Psychic", MainLauncher = true, Icon = "@drawable/newLogo", Theme = "@style/MyTheme.Splash", ScreenOrientation = ScreenOrientation.Portrait)]
+    public partial class MainActivity : Activity, IOnInitializationCompleteListener
+    {
+        //options
+        public static int intCurrentTopScore = 0;
+        public static int intPracticeCardNumber = 5;
+        public static int intPracticeTime = 0;
+        public static bool boolAdFree = false;
+        public static bool boolPracticeRound = false; //true = practice round, false = test round
+        public static int intNextTask = 0;
+        public static bool boolMultiplayer = false;
+        public static bool boolOnlineMultiplayer = false;
+        public static bool boolAnalysisComplete = false;
+        public static bool calmVisible = false;
+        public static bool boolRewardCurrent = false;
+        public static bool boolStoreActive = true;
+        public static bool boolMultiplayerActive = true;
+        public static bool boolPromoValid = false;
+        public static bool boolHideResult = false;
+        public static bool boolRandomDeck = false;
+        public static bool boolVerified = false;
+
+        /// <summary>
+        /// Wires every home-screen control and resets the screen to the central layout with all
+        /// sub-layouts hidden. Handlers capture local view references, so it must run after the
+        /// content view holding these ids is set.
+        /// </summary>
+        private void Delegations()
+        {
+            // Layout index 0 is the central screen; the version label passes the current value
+            // back into OptionsSetUp.
+            intCurrentLayout = 0;
+
+            //Buttons
+            var btnScores = FindViewById<Button>(Resource.Id.btnScores);
+            var btnStart = FindViewById<Button>(Resource.Id.btnStart);
+            var btnStartOfficial = FindViewById<Button>(Resource.Id.btnStartOfficial);
+            var btnStartMultiplayer = FindViewById<Button>(Resource.Id.btnStartMultiplayer);
+            // Back is hidden on the central screen and shown whenever a handler swaps the central
+            // layout out.
+            var btnBack = FindViewById<ImageView>(Resource.Id.btnBack); btnBack.Visibility = ViewStates.Gone;
+            var btnOptions = FindViewById<Button>(Resource.Id.btnOptions);
+            var btnRemoveAds = FindViewById<Button>(Resource.Id.btnRemoveAds);
+            var btnRewarded = FindViewById<Button>(Resource.Id.btnRewarded);
+            var btnYoo = FindViewById<Button>(Resource.Id.btnYoo);
+            var btnResetScore = FindViewById<Button>(Resource.Id.btnResetScore);
+            var btnLeaderBoard = FindViewById<Button>(Resource.Id.btnLeaderBoard);
+            var btnFeedback = FindViewById<Button>(Resource.Id.btnFeedback);
+            var lblOnlyChooseOne = FindViewById<Button>(Resource.Id.lblOnlyChooseOne);
+            var lblHowTo = FindViewById<Button>(Resource.Id.lblHowTo);
+            var btnStartPractice = FindViewById<Button>(Resource.Id.btnStartPractice);
+            var btnFocus = FindViewById<Button>(Resource.Id.btnFocus);
+            var btnChooseExercise = FindViewById<Button>(Resource.Id.btnChooseExercise);
+            var btnUpdateName = FindViewById<Button>(Resource.Id.btnUpdateName);
+            var btnCommunityHub = FindViewById<Button>(Resource.Id.btnCommunityHub);
+            var btnOnlineMulti = FindViewById<Button>(Resource.Id.btnOnlineMulti);
+            var btnOfflineMulti = FindViewById<Button>(Resource.Id.btnOfflineMulti);
+
+            var btnChooseCalm = FindViewById<ImageView>(Resource.Id.btnChooseCalm);
+            var btnChooseFocus = FindViewById<ImageView>(Resource.Id.btnChooseFocus);
+            var btnChooseMindfulness = FindViewById<ImageView>(Resource.Id.btnChooseMindfulness);
+            var btnAbout = FindViewById<ImageView>(Resource.Id.btnPrivacyPolicy);
+            var btnContact = FindViewById<ImageView>(Resource.Id.btnContact);
+
+            var btnPracticeTimeUp = FindViewById<ImageView>(Resource.Id.btnPracticeTimeUp);
+            var btnPracticeTimeDown = FindViewById<ImageView>(Resource.Id.btnPracticeTimeDown);
+            var btnPracticeNumberUp = FindViewById<ImageView>(Resource.Id.btnPracticeNumberUp);
+            var btnPracticeNumberDown = FindViewById<ImageView>(Resource.Id.btnPracticeNumberDown);
+            var btnNextAnalysis = FindViewById<ImageView>(Resource.Id.btnNextAnalysis);
+            var btnPreviousAnalysis = FindViewById<ImageView>(Resource.Id.btnPreviousAnalysis);
+
+            var btnPractice = FindViewById<Button>(Resource.Id.btnPractice);
+            var btnGuideNext = FindViewById<ImageView>(Resource.Id.btnGuideNext);
+
+            var imgShare = FindViewById<ImageView>(Resource.Id.imageShare);
+
+            //Rate card images
+            var img1 = FindViewById<ImageView>(Resource.Id.img1);
+            var img2 = FindViewById<ImageView>(Resource.Id.img2);
+            var img3 = FindViewById<ImageView>(Resource.Id.img3);
+            var img4 = FindViewById<ImageView>(Resource.Id.img4);
+            var img5 = FindViewById<ImageView>(Resource.Id.img5);
+
+            //Layouts
+            var CentralLayout = FindViewById<LinearLayout>(Resource.Id.CentralLayout);
+            var ChooseTestLayout = FindViewById<LinearLayout>(Resource.Id.TestSelection);
+            var GuideNextLayout = FindViewById<LinearLayout>(Resource.Id.GuideNextLayout);
+            var OptionLayout = FindViewById<LinearLayout>(Resource.Id.OptionLayout);
+            var ShuffleLayout = FindViewById<LinearLayout>(Resource.Id.shuffleLayout);
+            var ChooseExerciseLayout = FindViewById<LinearLayout>(Resource.Id.ChooseExerciseLayout);
+            var PracticeSelectionLayout = FindViewById<LinearLayout>(Resource.Id.practiceSelectionLayout);
+            var AnalysisLayout = FindViewById<LinearLayout>(Resource.Id.analysisLayout);
+            var FocusLayout = FindViewById<LinearLayout>(Resource.Id.FocusLayout);
+            var yooLayout = FindViewById<RelativeLayout>(Resource.Id.yooLayout);
+            var rewardedLayout = FindViewById<LinearLayout>(Resource.Id.rewardedLayout);
+            var multiplayerMode = FindViewById<LinearLayout>(Resource.Id.multiplayerMode);
+            var testSelection = FindViewById<LinearLayout>(Resource.Id.TestSelection);
+
+            //Toggles
+            var toggleSound = FindViewById<ToggleButton>(Resource.Id.toggleSound);
+            var toggleMusic = FindViewById<ToggleButton>(Resource.Id.toggleMusic);
+            var toggleVibration = FindViewById<ToggleButton>(Resource.Id.toggleVibration);
+            var toggleRandomDeck = FindViewById<ToggleButton>(Resource.Id.toggleRandomDeck);
+            var toggleHideResult = FindViewById<ToggleButton>(Resource.Id.toggleHideResult);
+
+            //New rewarded buttons
+            var btnGetRR = FindViewById<Button>(Resource.Id.btnGetRR);
+            var btnGetPMG = FindViewById<Button>(Resource.Id.btnGetPMG);
+
+            // Only the central layout starts visible; each handler below hides it and reveals
+            // exactly the panels it needs.
+            CentralLayout.Visibility = ViewStates.Visible;
+            OptionLayout.Visibility = ViewStates.Gone;
+            FocusLayout.Visibility = ViewStates.Gone;
+            rewardedLayout.Visibility = ViewStates.Gone;
+            testSelection.Visibility = ViewStates.Gone;
+            ChooseExerciseLayout.Visibility = ViewStates.Gone;
+            PracticeSelectionLayout.Visibility = ViewStates.Gone;
+            ShuffleLayout.Visibility = ViewStates.Gone;
+            AnalysisLayout.Visibility = ViewStates.Gone;
+            GuideNextLayout.Visibility = ViewStates.Gone;
+            yooLayout.Visibility = ViewStates.Gone;
+            multiplayerMode.Visibility = ViewStates.Gone;
+
+            var tboxStudyGoal = FindViewById<TextView>(Resource.Id.tboxStudyGoal);
+            var num_results_save = FindViewById<TextView>(Resource.Id.num_results_save);
+            var tboxPracticeCardNumber = FindViewById<TextView>(Resource.Id.tboxNumberCards);
+            var tboxTimeLimit = FindViewById<TextView>(Resource.Id.tboxTimeLimit);
+            var tboxPracticeSecondsText = FindViewById<TextView>(Resource.Id.tboxPracticeSecondsText);
+            var tboxGuideText = FindViewById<TextView>(Resource.Id.tboxGuideText);
+            var tboxStudyGoalInitial = FindViewById<TextView>(Resource.Id.tboxStudyGoalInitial);
+
+            var tboxGuideTitle = FindViewById<TextView>(Resource.Id.tboxGuideTitle);
+            var lblAdFree = FindViewById<TextView>(Resource.Id.lblAdFree);
+
+            ScrollView svMorse = FindViewById<ScrollView>(Resource.Id.svMorseText);
+            ScrollView svCaption = FindViewById<ScrollView>(Resource.Id.svCaptionText);
+            ScrollView svButtonGroup = FindViewById<ScrollView>(Resource.Id.svButtonGroup);
+
+            var tboxVersion = FindViewById<TextView>(Resource.Id.tboxVersion);
+            tboxVersion.Click += delegate
+            {
+                OptionsSetUp(intCurrentLayout);
+            };
+
+            //Assign typefaces
+            var tfJulian = Typeface.CreateFromAsset(Assets, "ARJULIAN.TTF");
+            btnScores.Typeface = tfJulian;
+            btnStart.Typeface = tfJulian;
+            btnOptions.Typeface = tfJulian;
+            tboxStudyGoal.Typeface = tfJulian;
+            btnLeaderBoard.Typeface = tfJulian;
+            btnCommunityHub.Typeface = tfJulian;
+            lblHowTo.Typeface = tfJulian;
+            btnStartPractice.Typeface = tfJulian;
+            btnPractice.Typeface = tfJulian;
+            lblOnlyChooseOne.Typeface = tfJulian;
+            btnFocus.Typeface = tfJulian;
+            tboxGuideText.Typeface = tfJulian;
+            tboxStudyGoalInitial.Typeface = tfJulian;
+            tboxGuideTitle.Typeface = tfJulian;
+            lblAdFree.Typeface = tfJulian;
+
+            // The rewarded button shows "Loading" until other code replaces the label.
+            btnRewarded.Text = "Loading";
+
+            Task.Run(() =>
+            {
+            }).ConfigureAwait(continueOnCapturedContext: false);
+
+            btnFeedback.Click += delegate //Open messaging page
+            {
+                // The same messenger intent is used by the contact icon. NewTask is added because
+                // the activity is started through the application context rather than this
+                // activity.
+                Intent myintent = new Intent("android.intent.action.VIEW", Android.Net.Uri.Parse("https://m.me/ExampleStudio"));
+                myintent.AddFlags(ActivityFlags.NewTask);
+                Android.App.Application.Context.StartActivity(myintent);
+            };
+
+            btnChooseExercise.Click += delegate
+            {
+                OptionsSetUp(0);
+                // Choosing an exercise opens the tree at the Focus item, while the official test
+                // start opens it at Sequence.
+                int intTest = ((int)TreeItem.Focus);
+                SetUpTree(intTest);
+            };
+
+            btnUpdateName.Click += delegate
+            {
+                var txtField = new EditText(this);
+                txtField.Hint = "Name required";
+
+                // Names are cut off at 10 characters by the input filter, so anything saved
+                // through this dialog is at most 10 characters long.
+                int charLimit = 10;
+                InputFilterLengthFilter filter = new InputFilterLengthFilter(charLimit);
+                txtField.SetFilters(new IInputFilter[] { filter });
+
+                // The field is prefilled only when a name exists; OK saves whatever the field
+                // holds, including an empty string.
+                if (file.strUserName != null)
+                {
+                    txtField.Text = file.strUserName;
+                }
+
+                var builder = new AlertDialog.Builder(this);
+                builder.SetTitle("Username Pop-Up");
+                builder.SetView(txtField);
+                builder.SetPositiveButton("OK", delegate
+                {
+                    file.strUserName = txtField.Text;
+                    SaveName();
+                });
+                var msdialog = builder.Create();
+                msdialog.Show();
+            };
+
+            btnPracticeNumberUp.Click += delegate
+            {
+                // Card count moves in steps of 5 with no upper bound.
+                intPracticeCardNumber = intPracticeCardNumber + 5;
+                tboxPracticeCardNumber.Text = intPracticeCardNumber.ToString();
+            };
+
+            btnPracticeNumberDown.Click += delegate
+            {
+                // Lowering is allowed only from 10 or more, so starting from 5 the count never
+                // goes below 5 (10 → 5, then the popup).
+                if (intPracticeCardNumber >= 10)
+                {
+                    intPracticeCardNumber = intPracticeCardNumber - 5;
+                    tboxPracticeCardNumber.Text = intPracticeCardNumber.ToString();
+                }
+                else
+                {
+                    ShowPopup("Hey!", "Minimum 5 then");
+                }
+            };
+
+            btnPracticeTimeUp.Click += delegate
+            {
+                // Time moves in steps of 60 seconds with no upper bound; it starts at 0.
+                intPracticeTime = intPracticeTime + 60;
+                tboxTimeLimit.Text = timeConvert(intPracticeTime);
+            };
+
+            btnPracticeTimeDown.Click += delegate
+            {
+                // Lowering requires at least 80, so 120 → 60 works but 60 cannot go lower; the
+                // starting value of 0 is left untouched.
+                if (intPracticeTime >= 80)
+                {
+                    intPracticeTime = intPracticeTime - 60;
+                    tboxTimeLimit.Text = timeConvert(intPracticeTime);
+                }
+                else
+                {
+                    ShowPopup("Hey!", "Minimum 60 seconds then");
+                }
+            };
+
+            // Fills the guide title and insight text for a finished scored test. intCurrentResult
+            // is zero-based, so the title shows it plus one: result 0 shows "Test Done: 1" with
+            // the stock test summary.
+            void nextResult()
+            {
+                lblGuideTitle = "Test Done: " + (intCurrentResult + 1).ToString();
+                tboxGuideTitle.Text = lblGuideTitle;
+
+                strInsightTitle = "Test Summary:";
+                if (intCurrentResult == 0)
+                {
+                    strInsightMessage = strTestSummary;
+                }
+                else
+                {
+                    // For later results the count is always suffixed "th", e.g. result 2 gives
+                    // "your 2th test".
+                    strInsightMessage = "Congrats on completing your " + intCurrentResult.ToString() + "th test! Remember you can check your analysis any time.";
+                }
+            }
+
+            // First practice round shows the stock summary; later rounds take the title from the
+            // view for completes + 1, e.g. 1 complete asks for the 2nd text.
+            void nextPractice()
+            {
+                if (file.intPracticeCompletes == 0)
+                {
+                    lblGuideTitle = "Practice Round:";
+                    tboxGuideTitle.Text = lblGuideTitle;
+
+                    strInsightTitle = "Practice Round Summary:";
+                    strInsightMessage = strPracticeSummary;
+                }
+                else
+                {
+                    lblGuideTitle = view.getNthPracticeText(file.intPracticeCompletes + 1);
+                    tboxGuideTitle.Text = lblGuideTitle;
+
+                    strInsightTitle = "Practice Round Summary:";
+                    strInsightMessage = "Total " + file.strUserName + "! Round 2 done." +
+                            "" + System.Environment.NewLine + 
+                            "Remember to consider the numbers pattern for brand new cards" + 
+                            " you don't need the image. The numbers should work for" +  
+                            " any brand new card." + System.Environment.NewLine +  
+                            "" + System.Environment.NewLine +
+                            "Experienced card-shuffling professionals may select the shuffle option to increase practice time.";
+                }
+            }
+
+            // Score labels are refreshed before any layout swap so the central screen shows
+            // current values.
+            btnBack.Click += delegate //exit button on central layout
+            {
+                updateScoreLabels();
+                btnBack.Visibility = ViewStates.Gone;
+                // goCentral runs only when leaving a sub-screen; openCentral then runs in both
+                // cases.
+                if (CentralLayout.Visibility == ViewStates.Visible)
+                {
+                    btnBack.Visibility = ViewStates.Gone;
+                }
+                else
+                {
+                    view.goCentral(file.strUserName, dbGeneral);
+                }
+                openCentral();
+            };
+            btnRemoveAds.Click += delegate
+            {
+                // Ad-free status only shows a notice here; nothing is spent in this handler.
+                if (boolAdFree)
+                {
+                    
+                    var builder = new AlertDialog.Builder(this);
+                    builder.SetTitle("Ad Free Active");
+                    builder.SetMessage("You can play the game ad-free for the next 24 hours.");
+
+                    //give text on yes button
+                    builder.SetNegativeButton("OK", (senderAlert, args) => { });
+
+                    //Create and show the popup!
+                    Dialog dialog = builder.Create();
+                    dialog.Show();
+                }
+                else if (file.intRewardTokens < 50)
+                {
+                    // A negative balance is clamped to zero before display so the message never
+                    // shows a negative count.
+                    if (file.intRewardTokens < 0)
+                    {
+                        file.intRewardTokens = 0;
+                    }
+
+                    var builder = new AlertDialog.Builder(this);
+                    builder.SetTitle("Play Ad Free");
+                    builder.SetMessage("You have " + file.intRewardTokens.ToString() + " " + RewardToken + ".  50 " + RewardToken + " will allow you to play the game Ad Free for 24-hours. You can earn "+ RewardToken  +"s and return to Ad Free status by watching videos.");
+
+                    //give text on yes button
+                    builder.SetNegativeButton("OK", (senderAlert, args) => { });
+
+                    //Create and show the popup!
+                    Dialog dialog = builder.Create();
+                    dialog.Show();
+                }
+            };
+
+            ImageView btnDone = FindViewById<ImageView>(Resource.Id.btnDone);
+            ImageView imgGuide = FindViewById<ImageView>(Resource.Id.imgGuide);
+            ImageView nextCard = FindViewById<ImageView>(Resource.Id.analysisNextCard);
+            ImageView imgAnalysisGuide = FindViewById<ImageView>(Resource.Id.analysisGuideImg);
+
+            btnGuideNext.Click += delegate
+            {
+                // The button is made unclickable at once so repeated taps cannot run the guide
+                // step twice; it is not re-enabled in this handler.
+                btnGuideNext.Clickable = false;
+
+                void afterGuideNext()
+                {
+                    // Only practice and standard tasks fill guide text; a multiplayer task leaves
+                    // it unchanged.
+                    if (intNextTask == intTaskPractice)
+                    {
+                        nextPractice();
+                    }
+                    else if (intNextTask == intTaskStandard)
+                    {
+                        nextResult();
+                    }
+                }
+
+                afterGuideNext();
+            };
+
+             btnYoo.Click += delegate
+             {
+                CentralLayout.Visibility = ViewStates.Gone;
+                 btnBack.Visibility = ViewStates.Visible;
+            };
+
+            lblHowTo.Click += delegate
+            {
+                btnBack.Visibility = ViewStates.Visible;
+              CentralLayout.Visibility = ViewStates.Gone;
+            };
+
+            btnOptions.Click += delegate //opens Options
+            {
+                btnBack.Visibility = ViewStates.Visible;
+                testSelection.Visibility = ViewStates.Visible;
+                CentralLayout.Visibility = ViewStates.Gone;
+            };
+
+            btnStart.Click += delegate //opens test
+            {                
+                // A scored test clears both Morse mode and the practice flag before the selection
+                // screen opens.
+                boolMorseMode = false;
+                boolPracticeRound = false;
+                getRRbutton();
+
+                //Color in the correct number of cards when monkey up top
+                view.updateCardMonkey(file.intRewardReBeginnerIndex, file.intRewardReIntermediateIndex, file.intRewardReAdvancedIndex, file.intRewardReExpertIndex, file.intRewardReProfessionalIndex, boolColorBlind);
+               
+                btnOptions.Visibility = ViewStates.Visible;
+                btnStartPractice.Visibility = ViewStates.Gone;
+
+                btnBack.Visibility = ViewStates.Visible;
+                testSelection.Visibility = ViewStates.Visible;
+                CentralLayout.Visibility = ViewStates.Gone;
+            };
+
+            btnStartOfficial.Click += delegate
+            {
+                // Any exception while opening the test tree is swallowed, leaving the screen as
+                // far as it got.
+                try
+                {
+                    // The task code is set before SetUpTree so the tree is built for standard
+                    // tests.
+                    intNextTask = intTaskStandard; //Make sure query methods return Standard
+                    boolMultiplayer = false; //this is not multiplayer mode
+
+                    updateScoreLabels();
+
+                    ChooseTestLayout.Visibility = ViewStates.Visible;
+                    CentralLayout.Visibility = ViewStates.Gone;
+                    OptionLayout.Visibility = ViewStates.Visible;
+                    FocusLayout.Visibility = ViewStates.Gone;
+                    rewardedLayout.Visibility = ViewStates.Gone;
+                    testSelection.Visibility = ViewStates.Gone;
+
+                    int intOption = (int)TreeItem.Sequence;
+                    SetUpTree(intOption);
+                    btnBack.Visibility = ViewStates.Visible;
+                }
+                catch
+                {
+
+                }
+            };
+
+            btnOnlineMulti.Click += delegate
+            {
+                // Online play sets the multiplayer task with boolMultiplayer false; offline play
+                // sets it true. Code reading either flag depends on this pairing.
+                boolOnlineMultiplayer = true;
+                intNextTask = intTaskMulti;
+                boolMultiplayer = false;
+
+                updateScoreLabels();
+                boolMorseMode = false;
+                boolPracticeRound = false;
+
+                //Color in the correct number of cards when monkey up top
+                view.updateCardMonkey(file.intRewardReBeginnerIndex, file.intRewardReIntermediateIndex, file.intRewardReAdvancedIndex, file.intRewardReExpertIndex, file.intRewardReProfessionalIndex, boolColorBlind);
+
+                multiplayerMode.Visibility = ViewStates.Gone;
+                ChooseTestLayout.Visibility = ViewStates.Visible;
+                CentralLayout.Visibility = ViewStates.Gone;
+                OptionLayout.Visibility = ViewStates.Visible;
+                FocusLayout.Visibility = ViewStates.Gone;
+                rewardedLayout.Visibility = ViewStates.Gone;
+                testSelection.Visibility = ViewStates.Gone;
+
+                btnBack.Visibility = ViewStates.Visible;
+            };
+
+            btnOfflineMulti.Click += delegate
+            {
+                boolOnlineMultiplayer = false;
+                intNextTask = intTaskMulti;
+                boolMultiplayer = true;
+
+                // The allowed rating gap shrinks for new players: 0 games gives 10, 1 gives 7, 2
+                // gives 4; 3 or more keeps 10.
+                int intRatingDropDown = 10;
+
+                if(file.intPracticeGames < 3)
+                {
+                    intRatingDropDown = 10 - (file.intPracticeGames * 3);
+                }
+
+                // If the latest opponent's RR is above the player's rating minus the gap, the game
+                // opens directly. For example, rating 50 with 1 game allows opponents above 43;
+                // otherwise a popup warns first and "Proceed" opens the same screens.
+                if (latestRRMaths.RR > (file.doubleRRRatingCurrent - intRatingDropDown))
+                {
+                    updateScoreLabels();
+                    boolMorseMode = false;
+                    boolPracticeRound = false;
+
+                    //Color in the correct number of cards when monkey up top
+                    view.updateCardMonkey(file.intRewardReBeginnerIndex, file.intRewardReIntermediateIndex, file.intRewardReAdvancedIndex, file.intRewardReExpertIndex, file.intRewardReProfessionalIndex, boolColorBlind);
+
+                    multiplayerMode.Visibility = ViewStates.Gone;
+                    ChooseTestLayout.Visibility = ViewStates.Visible;
+                    CentralLayout.Visibility = ViewStates.Gone;
+                    OptionLayout.Visibility = ViewStates.Visible;
+                    FocusLayout.Visibility = ViewStates.Gone;
+                    rewardedLayout.Visibility = ViewStates.Gone;
+                    testSelection.Visibility = ViewStates.Gone;
+
+                    btnBack.Visibility = ViewStates.Visible;
+                }
+                else
+                {
+                    View popup_view = LayoutInflater.Inflate(Resource.Layout.defeatable_popup, null);
+                    var text = popup_view.FindViewById<TextView>(Resource.Id.DefeatableText);
+                    // The threshold shown in the popup is the same rating minus gap used in the
+                    // comparison, cast to float.
+                    view.defeatableOpponentText(text, latestRRMaths.username, (float)(file.doubleRRRatingCurrent - intRatingDropDown), file.strUserName);
+                    using (Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(this))
+                    {
+                        alert.SetView(popup_view);
+                        alert.SetPositiveButton("Back", (o, e) => { });
+                        // This mirrors the direct path except the back button's visibility is not
+                        // set here.
+                        alert.SetNegativeButton("Proceed", (o, e) => {
+                            updateScoreLabels();
+                            boolMorseMode = false;
+                            boolPracticeRound = false;
+
+                            //Color in the correct number of cards when monkey up top
+                            view.updateCardMonkey(file.intRewardReBeginnerIndex, file.intRewardReIntermediateIndex, file.intRewardReAdvancedIndex, file.intRewardReExpertIndex, file.intRewardReProfessionalIndex, boolColorBlind);
+
+                            multiplayerMode.Visibility = ViewStates.Gone;
+                            ChooseTestLayout.Visibility = ViewStates.Visible;
+                            CentralLayout.Visibility = ViewStates.Gone;
+                            OptionLayout.Visibility = ViewStates.Visible;
+                            FocusLayout.Visibility = ViewStates.Gone;
+                            rewardedLayout.Visibility = ViewStates.Gone;
+                            testSelection.Visibility = ViewStates.Gone;
+                        });
+                        alert.Show();
+                    }
+                }
+            };
+
+            btnStartMultiplayer.Click += delegate
+            {
+                view.updateCardMonkey(file.intRewardReBeginnerIndex, file.intRewardReIntermediateIndex, file.intRewardReAdvancedIndex, file.intRewardReExpertIndex, file.intRewardReProfessionalIndex, boolColorBlind);
+
+                btnBack.Visibility = ViewStates.Visible;
+                multiplayerMode.Visibility = ViewStates.Visible;
+                CentralLayout.Visibility = ViewStates.Gone;
+
+                MainViewModel newVM = new MainViewModel();
+                // The write runs only when sign-in returns a non-null result; it is not awaited,
+                // so the UI continues at once.
+                if(newVM.signInFirebase() != null)
+                {
+                    doWriteAsync();
+                };
+                
+            };
+
+            btnChooseCalm.Click += delegate
+            {
+                // Toggles the calm state; the caption group is shown on turning on but not hidden
+                // on turning off here.
+                if (calmVisible)
+                {
+                    calmVisible = false;
+                }
+                else
+                {
+                    calmVisible = true;
+                    captionGroup.Visibility = ViewStates.Visible;
+                }
+
+                // The state flag is flipped before the images are changed so they match the new
+                // value.
+                toggleCalmState();
+
+                changeCalmImages(calmVisible);
+            };
+
+            btnFocus.Click += delegate //Opens focus menu from main screen
+            {
+                btnBack.Visibility = ViewStates.Visible;
+                btnNextQuestion.Visibility = ViewStates.Visible;
+                FocusLayout.Visibility = ViewStates.Visible;
+                CentralLayout.Visibility = ViewStates.Gone;
+            };
+
+            btnStartPractice.Click += delegate //opens test
+            {
+                // The very first practice skips the shuffle screen and goes straight to the
+                // practice selection.
+                if (file.intPracticeCompletes == 0)//first time doing practice round
+                {
+                    practiceSelctionDone();
+                }
+                else
+                {
+                    boolPracticeRound = true;
+                    btnStartPractice.Visibility = ViewStates.Gone;
+                    
+
+                    btnBack.Visibility = ViewStates.Visible;
+                    CentralLayout.Visibility = ViewStates.Gone;
+                    ShuffleLayout.Visibility = ViewStates.Visible;
+                }
+            };
+
+            btnScores.Click += delegate
+            {
+                btnBack.Visibility = ViewStates.Visible;
+                CentralLayout.Visibility = ViewStates.Gone;
+                AnalysisLayout.Visibility = ViewStates.Visible;
+
+                int intQuestion = ((int)Question.ScoreLine);
+                view.refreshScoreLine(intQuestion);
+            };
+
+            btnContact.Click += delegate //Open messaging page
+            {
+                Intent myintent = new Intent("android.intent.action.VIEW", Android.Net.Uri.Parse("https://m.me/ExampleStudio"));
+                myintent.AddFlags(ActivityFlags.NewTask);
+                Android.App.Application.Context.StartActivity(myintent);
+            };     
+            
+            btnResetScore.Click += delegate //Reset score button on option screen
+            {
+                var builder = new AlertDialog.Builder(this);
+                builder.SetTitle("Reset Scores");
+
+                //Start game Y/N buttons with actions attached
+                builder.SetPositiveButton("OK", (senderAlert, args) =>
+                {
+                    // Reset empties the practice and test raw-data strings rather than deleting
+                    // the keys, so readers get "" instead of null afterwards.
+                    var prefs = Android.App.Application.Context.GetSharedPreferences("PracticeStats", FileCreationMode.Private);
+                    var editor = prefs.Edit();
+                    editor.PutString("PracticeRawData", "");
+                    editor.Commit();
+
+                    prefs = Android.App.Application.Context.GetSharedPreferences("TestStats", FileCreationMode.Private);
+                    editor = prefs.Edit();
+                    editor.PutString("TestRawData", "");
+                    editor.Commit();
+
+                    // Top score and finished-result count are reset in memory only; nothing here
+                    // persists them.
+                    intCurrentTopScore = 0;
+                    file.intResultsFinished = 0;
+                }
+                );
+                builder.SetNegativeButton("Cancel", (senderAlert, args) => { });
+                builder.SetMessage("This will reset all scores. Are you sure?");
+                var dialog = builder.Create();
+                dialog.Show();
+            };
+
+            btnLeaderBoard.Click += delegate
+            {
+                var popup_view = LayoutInflater.Inflate(Resource.Layout.popup_leaderboard, null);
+                 TextView text = popup_view.FindViewById<TextView>(Resource.Id.LeaderboardText);
+
+                TextView openWeb = popup_view.FindViewById<TextView>(Resource.Id.OpenWeb);
+                Button btnWeb = popup_view.FindViewById<Button>(Resource.Id.btnWeb);
+                btnWeb.Click += delegate
+                {
+                    Xamarin.Essentials.Browser.OpenAsync("https://www.studio.example/post/were-you-mind-reading--1", BrowserLaunchMode.SystemPreferred);
+                };
+                
+                TextView txtNameList = popup_view.FindViewById<TextView>(Resource.Id.NamesLeaderboard);
+                TextView txtHitList = popup_view.FindViewById<TextView>(Resource.Id.HitsLeaderboard);
+
+                // Leaderboard text is filled before the dialog is built, so the popup opens with
+                // whatever data the fetcher currently holds.
+                f.showLeaderBoard(text, txtNameList, txtHitList);
+
+                // create the AlertDialog builder - this is the dark bit in the middle with the text
+                Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(this);
+                //give text for view
+                alert.SetView(popup_view);
+
+                alert.SetNegativeButton("Close", (o, e) => { return; });
+
+                alert.Show();
+            };
+
+            btnGetRR.Click += (sender, e)=>
+            {
+                Toast.MakeText(this, "Coming Soon!", ToastLength.Short).Show();
+            };
+            btnGetPMG.Click += (sender, e) =>
+            {
+                Toast.MakeText(this, "Coming Soon!", ToastLength.Short).Show();
+            };
+
+            // Option button images are refreshed last, after all handlers are wired, using the
+            // stored user name and power-user flag.
+            view.updateButtonLabels(OptionLayout, FocusLayout, dbGeneral, file.boolCurrentPowerUser, file.strUserName); //Update option button images
+        }
+
+        //Create test score data
+        private void TestDataAnalysis2()
+        {
+            // Writes sample score data as "score - day" entries, each ended by "|", under the
+            // Scores preferences.
+            String s = "10 - 27 Jan 2017|9 - 27 Jan 2017|9 - 27 Jan 2017|5 - 27 Jan 2017|6 - 27 Jan 2017|";
+
+            var prefs = Android.App.Application.Context.GetSharedPreferences("Scores", FileCreationMode.Private);
+            var editor = prefs.Edit();
+            editor.PutString("AllScores", s);
+            editor.Commit();
+        }
+
+        /// <summary>
+        /// Writes sample practice and test history. Each record is "|"-separated and ends with "~";
+        /// practice and test records have eight fields each.
+        /// </summary>
+        private void TestDataAnalysis()
+        {
+            //Web page - Game history - Practice game hisory
+            string s = "27 Jan 2017" + "|" + "11:33 PM" + "|" + 5 + "|" + 4 + "|" + 1 + "|" + 2 + "|" + 3 + "|" + 5 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + 4 + "|" + 2 + "|" + 2 + "|" + 3 + "|" + 0 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 2 + "|" + 1 + "|" + 3 + "|" + 3 + "|" + 4 + "|" + 10 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 7 + "|" + 1 + "|" + 4 + "|" + 3 + "|" + 4 + "|" + 0 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 3 + "|" + 2 + "|" + 1 + "|" + 4 + "|" + 5 + "|" + 5 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + 2 + "|" + 2 + "|" + 4 + "|" + 5 + "|" + 5 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 9 + "|" + 3 + "|" + 3 + "|" + 5 + "|" + 1 + "|" + 15 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 5 + "|" + 3 + "|" + 4 + "|" + 5 + "|" + 1 + "|" + 0 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 6 + "|" + 5 + "|" + 1 + "|" + 3 + "|" + 2 + "|" + 0 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + 5 + "|" + 3 + "|" + 5 + "|" + 2 + "|" + 10 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 9 + "|" + 6 + "|" + 3 + "|" + 5 + "|" + 1 + "|" + 15 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 5 + "|" + 6 + "|" + 4 + "|" + 5 + "|" + 1 + "|" + 0 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 6 + "|" + 7 + "|" + 1 + "|" + 3 + "|" + 2 + "|" + 0 + "~";
+            s = s + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + 7 + "|" + 3 + "|" + 5 + "|" + 2 + "|" + 10 + "~";
+
+            // Practice and test samples go to the same preference files and keys that the reset
+            // button clears.
+            var prefs = Android.App.Application.Context.GetSharedPreferences("PracticeStats", FileCreationMode.Private);
+            var editor = prefs.Edit();
+            editor.PutString("PracticeRawData", s);
+            editor.Commit();
+
+            //Web page - Game history - Test game history
+            string strTest = "27 Jan 2017" + "|" + "11:33 PM" + "|" + 5 + "|" + "Monday" + "|" + 1 + "|" + 2 + "|" + 200 + "|" + 25 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + "Monday" + "|" + 2 + "|" + 2 + "|" + 50 + "|" + 6 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 2 + "|" + "Tuesday" + "|" + 3 + "|" + 3 + "|" + 120 + "|" + 10 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 7 + "|" + "Tuesday" + "|" + 4 + "|" + 3 + "|" + 180 + "|" + 12 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 3 + "|" + "Wednesday" + "|" + 1 + "|" + 4 + "|" + 90 + "|" + 9 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + "Wednesday" + "|" + 2 + "|" + 4 + "|" + 90 + "|" + 5 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 9 + "|" + "Thursday" + "|" + 3 + "|" + 5 + "|" + 100 + "|" + 60 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 5 + "|" + "Thursday" + "|" + 4 + "|" + 5 + "|" + 120 + "|" + 4 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 6 + "|" + "Friday" + "|" + 1 + "|" + 3 + "|" + 200 + "|" + 10 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + "Friday" + "|" + 3 + "|" + 5 + "|" + 120 + "|" + 10 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 9 + "|" + "Saturday" + "|" + 3 + "|" + 1 + "|" + 100 + "|" + 30 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 5 + "|" + "Saturday" + "|" + 4 + "|" + 1 + "|" + 120 + "|" + 4 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 6 + "|" + "Sunday" + "|" + 1 + "|" + 3 + "|" + 200 + "|" + 60 + "~";
+            strTest = strTest + "28 Jan 2017" + "|" + "10:33 PM" + "|" + 1 + "|" + "Sunday" + "|" + 3 + "|" + 1 + "|" + 120 + "|" + 10 + "~";
+
+            var prefs2 = Android.App.Application.Context.GetSharedPreferences("TestStats", FileCreationMode.Private);
+            var editor2 = prefs2.Edit();
+            editor2.PutString("TestRawData", strTest);
+            editor2.Commit();
+        }
+
+        private void resultDebugger()
+        {
+            var prefs = Android.App.Application.Context.GetSharedPreferences("PracticeStats", FileCreationMode.Private);
+            var s = prefs.GetString("PracticeRawData", null);
+
+            if (s == null)
+            {
+                s = "null";
+            }
+
+            // The toast shows strScoreResetResult, not the practice string read above.
+            Toast.MakeText(Android.App.Application.Context, strScoreResetResult, ToastLength.Long).Show();
+        }
+
+        /// <summary>
+        /// A failure keeps the dialog but swaps the title to "Whoops!"; the message is shown as
+        /// given.
+        /// </summary>
+        private void BonusPopupResult(string strMessage, bool success)
+        {
+            // create the AlertDialog builder - this is the dark bit in the middle with the text
+            var builder = new AlertDialog.Builder(this, Resource.Style.ThemeOverlay_AppCompat_Dialog_Alert);
+
+            builder.SetTitle("Congratulations!");
+            if(!success)
+            {
+                builder.SetTitle("Whoops!");
+            }
+            builder.SetMessage(strMessage);
+
+            //give text on yes button
+            builder.SetNegativeButton("OK", (senderAlert, args) => { });
+
+            //Create and show the popup!
+            Dialog dialog = builder.Create();
+            dialog.Show();
+        }
+
+        //Insight Popup
+        private void ShowPopup(string title, string thingToDisplay)
+        {
+            // create the AlertDialog builder - this is the dark bit in the middle with the text
+            var builder = new AlertDialog.Builder(this, Resource.Style.ThemeOverlay_AppCompat_Dialog_Alert);
+            builder.SetTitle(title);
+            builder.SetMessage(thingToDisplay);
+
+            builder.SetNegativeButton("Close", (senderAlert, args) => { });
+
+            //Create and show the popup!
+            Dialog dialog = builder.Create();
+            dialog.Show();
+        }
+
+        public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults)
+        {
+            // Xamarin.Essentials needs permission results forwarded to it before the base handler
+            // runs.
+            Xamarin.Essentials.Platform.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+            base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+        }
+
+        //////VVVV  Android Monetisation SDK VVVV//////
+
+        public void OnInitializationComplete(IInitializationStatus p0)
+        {
+            // Once the ads SDK finishes starting, ads are removed or shown according to the
+            // ad-free flag, and ad volume is set to half.
+            if(boolAdFree)
+            {
+                removeAds();
+            }
+            else
+            {
+                showAds(0);
+            }
+            
+            MobileAds.SetAppVolume(0.5f);
+        }
+
+        string strPracticeSummary = "Here you will also see a summary of your practice tests and how to boost your intuitive accuracy.";
+        string strTestSummary = "Here you will see guidance on how to get the best result in scored tests. Complete a few more tests to start gaining Insights!";
+
+        AdlistenerCustom intlistener = new AdlistenerCustom();
+        RewardedVidListenerCustom rewardedVidListener = new RewardedVidListenerCustom();
+
+        int intDuration = 1000;
+
+        /// <summary>
+        /// These statics are all 0 and are read when GuideTravel is built, so the animation starts
+        /// with zero offsets.
+        /// </summary>
+        static float intXstart = 0; //animated belt start position and end position
+        static float intXend = 0;
+        static float intYstart = 0;
+        static float intYend = 0;
+        TranslateAnimation GuideTravel = new TranslateAnimation(intXstart, intXend, intYstart, intYend);
+
+        public static float flFontSize = 16;
+        AreYouPsychic.FetchLeaderboard f = new AreYouPsychic.FetchLeaderboard();
+        /// <summary>
+        /// Both lowest-leaderboard values start at -1.
+        /// </summary>
+        public static int intCurrentLowestHits = -1;
+        public static double doubleCurrentLowestAvg = -1;
+        public static bool testModeAds = false;
+    }
+}
