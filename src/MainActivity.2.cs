@@ -29,6 +29,21 @@ namespace Android_AYP2
             var serverClient = CrossCurrentActivity.Current;
             SetContentView(Resource.Layout.Main);
 
+            // Saved data, the ad-free purchase and the sounds load before any handler can run.
+            file = new AYP.SaveFile();
+            boolAdFree = GetSharedPreferences("Purchases", FileCreationMode.Private).GetBoolean("AdFree", false);
+            soundPool = new SoundPool.Builder().SetMaxStreams(4).Build();
+            mediaButtonClick = soundPool.Load(this, Resource.Raw.button_click, 1);
+            mediaBackSound = soundPool.Load(this, Resource.Raw.back_sound, 1);
+            mediaPop = soundPool.Load(this, Resource.Raw.pop, 1);
+            Android.Gms.Ads.MobileAds.Initialize(this, this);
+
+            // The guide shows until it has been accepted once.
+            if (GetSharedPreferences("GuideMessage", FileCreationMode.Private).GetBoolean("GuideMessageViewed", false) == false)
+            {
+                GuideWelcomeMessage();
+            }
+
 
             
 
@@ -39,8 +54,8 @@ namespace Android_AYP2
             var tvSlogan = FindViewById<TextView>(Resource.Id.tvSlogan);
             var AnalysisLayout = (LinearLayout)FindViewById(Resource.Id.AnalysisLayout);
             var btnScores = FindViewById<Button>(Resource.Id.btnScores);
-            var btnPreviousAnalysis = FindViewById<ImageView>(Resource.Id.btnPreviousAnalysis);
-            var btnNextAnalysis = FindViewById<ImageView>(Resource.Id.btnNextAnalysis);
+            btnPreviousAnalysis = FindViewById<ImageView>(Resource.Id.btnPreviousAnalysis);
+            btnNextAnalysis = FindViewById<ImageView>(Resource.Id.btnNextAnalysis);
 
             var CentralLayout = (LinearLayout)FindViewById(Resource.Id.CentralLayout);
             var btnOptions = FindViewById<Button>(Resource.Id.btnOptions);
@@ -148,26 +163,26 @@ namespace Android_AYP2
 
             };
 
-            var ChooseTestLayout = (LinearLayout)FindViewById(Resource.Id.ChooseTestLayout);
-            Typeface tfJulian = Typeface.CreateFromAsset(Assets, "fonts/julian.ttf");
+            ChooseTestLayout = (LinearLayout)FindViewById(Resource.Id.ChooseTestLayout);
+            tfJulian = Typeface.CreateFromAsset(Assets, "fonts/julian.ttf");
             var btnLeaderBoard = FindViewById<Button>(Resource.Id.btnLeaderBoard);
             
             var btnStartOfficial = FindViewById<Button>(Resource.Id.btnStartOfficial);
             var btnStartMultiplayer = FindViewById<Button>(Resource.Id.btnStartMultiplayer);
             var testSelection = (LinearLayout)FindViewById(Resource.Id.testSelection);
-            var multiplayerMode = (LinearLayout)FindViewById(Resource.Id.multiplayerMode);
+            multiplayerMode = (LinearLayout)FindViewById(Resource.Id.multiplayerMode);
 
             var btnPractice = FindViewById<Button>(Resource.Id.btnPractice);
 
             var PracticeSelectionLayout = (LinearLayout)FindViewById(Resource.Id.PracticeSelectionLayout);
             
-            var tboxPracticeCardNumber = FindViewById<TextView>(Resource.Id.tboxPracticeCardNumber);
-            var btnPracticeTimeDown = FindViewById<ImageView>(Resource.Id.btnPracticeTimeDown);
-            var tboxTimeLimit = FindViewById<TextView>(Resource.Id.tboxTimeLimit);
-            var tboxPracticeSecondsText = FindViewById<TextView>(Resource.Id.tboxPracticeSecondsText);
-            var btnPracticeTimeUp = FindViewById<ImageView>(Resource.Id.btnPracticeTimeUp);
-            var btnPracticeNumberDown = FindViewById<ImageView>(Resource.Id.btnPracticeNumberDown);
-            var btnPracticeNumberUp = FindViewById<ImageView>(Resource.Id.btnPracticeNumberUp);
+            tboxPracticeCardNumber = FindViewById<TextView>(Resource.Id.tboxPracticeCardNumber);
+            btnPracticeTimeDown = FindViewById<ImageView>(Resource.Id.btnPracticeTimeDown);
+            tboxTimeLimit = FindViewById<TextView>(Resource.Id.tboxTimeLimit);
+            tboxPracticeSecondsText = FindViewById<TextView>(Resource.Id.tboxPracticeSecondsText);
+            btnPracticeTimeUp = FindViewById<ImageView>(Resource.Id.btnPracticeTimeUp);
+            btnPracticeNumberDown = FindViewById<ImageView>(Resource.Id.btnPracticeNumberDown);
+            btnPracticeNumberUp = FindViewById<ImageView>(Resource.Id.btnPracticeNumberUp);
 
             var btnCommunityHub = FindViewById<Button>(Resource.Id.btnCommunityHub);
 
@@ -215,19 +230,48 @@ namespace Android_AYP2
             imgShare.Click += delegate
             {
 
-                ShareNow();
+                shareApp();
             };
 
-            var ShuffleLayout = FindViewById<LinearLayout>(Resource.Id.ShuffleLayout);
-            var rewardedLayout = FindViewById<LinearLayout>(Resource.Id.rewardedLayout);
+            ShuffleLayout = FindViewById<LinearLayout>(Resource.Id.ShuffleLayout);
+            rewardedLayout = FindViewById<LinearLayout>(Resource.Id.rewardedLayout);
             var btnOnlineMulti = FindViewById<Button>(Resource.Id.btnOnlineMulti);
             var btnOfflineMulti = FindViewById<Button>(Resource.Id.btnOfflineMulti);
+            btnOnlineMulti.Click += buttonMultiPlayerModeClick;
+            btnOfflineMulti.Click += buttonOfflineMultiPlayerModeClick;
+
+            // Rewarded offer screen
+            btnYes = FindViewById<Button>(Resource.Id.btnYes);
+            btnNo = FindViewById<Button>(Resource.Id.btnNo);
+            btnGoToStore = FindViewById<Button>(Resource.Id.btnGoToStore);
+            title = FindViewById<TextView>(Resource.Id.title);
+            title1 = FindViewById<TextView>(Resource.Id.title1);
+            title2 = FindViewById<TextView>(Resource.Id.title2);
+            btnYes.Click += rewardedYesClick;
+            btnNo.Click += ShuffleBACKClick;
+            btnGoToStore.Click += accountButtonClick;
+            FindViewById<Button>(Resource.Id.btnRewardedOffer).Click += showRewardedOfferClick;
+
+            // Test welcome screen and custom deck
+            FindViewById<Button>(Resource.Id.btnShuffle).Click += buttonShuffleClick;
+            FindViewById<Button>(Resource.Id.btnCreateDeck).Click += buttonCreateDeckClick;
+            FindViewById<ImageView>(Resource.Id.DeckImage1).Click += DeckImage1Click;
+            FindViewById<ImageView>(Resource.Id.DeckImage2).Click += DeckImage2Click;
+            FindViewById<ImageView>(Resource.Id.DeckImage3).Click += DeckImage3Click;
+            FindViewById<ImageView>(Resource.Id.DeckImage4).Click += DeckImage4Click;
+            FindViewById<ImageView>(Resource.Id.DeckImage5).Click += DeckImage5Click;
+            FindViewById<Button>(Resource.Id.btnSaveDeck).Click += saveTestDeckClick;
+            FindViewById<Button>(Resource.Id.btnClearDeck).Click += clearTestDeckClick;
+
+            tboxAnalysisSubtitle = FindViewById<TextView>(Resource.Id.tboxAnalysisSubtitle);
+            tboxAnalysisSubtitle.Click += analysisSubtitleClick;
 
 
             var btnPurchase = FindViewById<Button>(Resource.Id.btnPurchase);
             // The purchase button starts out hidden. Opening Options calls PurchaseGetPrice, which
             // fetches the store price.
             btnPurchase.Visibility = ViewStates.Invisible;
+            btnPurchase.Click += purchaseAdFreeClick;
             btnScores.Click += delegate {
                 if (boolSoundOn == true)
                 {
@@ -641,7 +685,7 @@ namespace Android_AYP2
                     {
                         intNextTask = 1;
 
-                        showInterstitial();
+                        CallInterstitial();
                     }
 
                 }
@@ -660,7 +704,7 @@ namespace Android_AYP2
                     {
                         intNextTask = 2;
 
-                        showInterstitial();
+                        CallInterstitial();
                     }
                 }
 
@@ -680,7 +724,7 @@ namespace Android_AYP2
                     {
                         intNextTask = 3;
 
-                        showInterstitial();
+                        CallInterstitial();
                     }
                 }
                 
@@ -883,7 +927,7 @@ namespace Android_AYP2
             else if (intPracticeCardNumber == 5)
             {
                 btnPracticeNumberDown.Alpha = 1f;
-                btnPracticeNumberUp.Alpha = 0.5f;
+                btnPracticeNumberUp.Alpha = 1f;
                     intPracticeCardNumber--;
                     tboxPracticeCardNumber.Text = System.Convert.ToString(intPracticeCardNumber);
                 PracticeSelectedAnimation();
@@ -1014,7 +1058,7 @@ namespace Android_AYP2
                 }
                 else if (intScorePage == 4)
                 {
-                    Toast.MakeText(this, "No more scores to displayy", ToastLength.Short).Show();
+                    Toast.MakeText(this, "No more scores to display", ToastLength.Short).Show();
                     btnNextAnalysis.Alpha = 0.5f;
                 }
 
@@ -1074,7 +1118,7 @@ namespace Android_AYP2
 
         btnRemoveAds.Click += delegate
         {
-                // Purchasing needs a connection, so the handler returns before RemoveAdPurchase is
+                // Purchasing needs a connection, so the handler returns before PurchaseAdFreeAsync is
                 // called.
                 if (isInternetOn() == false)
                 {
@@ -1082,7 +1126,7 @@ namespace Android_AYP2
                     return;
                 }
 
-                RemoveAdPurchase();
+                PurchaseAdFreeAsync();
 
         };
 

@@ -519,6 +519,8 @@ namespace Android_AYP2
         {
             if(boolMultiplayerActive && isInternetOn())
             {
+                boolOnlineMultiplayer = true;
+
                 try
                 {
                     if (boolSoundOn)
@@ -569,10 +571,6 @@ namespace Android_AYP2
                 Dialog dialog = alertbox.Create();
                 dialog.Show();
             }
-
-            // This line sits outside the if, so the flag is set even when the unavailable dialog
-            // was shown.
-            boolOnlineMultiplayer = true;
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Runtime;
@@ -612,7 +614,7 @@ namespace Android_AYP2
                 // so the UI continues at once.
                 if(newVM.signInFirebase() != null)
                 {
-                    doWriteAsync();
+                    newVM.doWriteAsync();
                 };
                 
             };
@@ -832,8 +834,7 @@ namespace Android_AYP2
                 s = "null";
             }
 
-            // The toast shows strScoreResetResult, not the practice string read above.
-            Toast.MakeText(Android.App.Application.Context, strScoreResetResult, ToastLength.Long).Show();
+            Toast.MakeText(Android.App.Application.Context, s, ToastLength.Long).Show();
         }
 
         /// <summary>
@@ -927,5 +928,935 @@ namespace Android_AYP2
         public static int intCurrentLowestHits = -1;
         public static double doubleCurrentLowestAvg = -1;
         public static bool testModeAds = false;
+
+        //user's saved data, loaded in OnCreate
+        public static SaveFile file;
+        public static int intCurrentLayout = 0;
+
+        //views assigned in OnCreate
+        LinearLayout ChooseTestLayout, multiplayerMode, ShuffleLayout, rewardedLayout;
+        ImageView btnPracticeNumberUp, btnPracticeNumberDown, btnPracticeTimeUp, btnPracticeTimeDown, btnPreviousAnalysis, btnNextAnalysis;
+        TextView tboxPracticeCardNumber, tboxTimeLimit, tboxPracticeSecondsText, tboxAnalysisSubtitle, title, title1, title2;
+        Button btnYes, btnNo, btnGoToStore;
+        Typeface tfJulian;
+
+        //sounds, loaded in OnCreate
+        Android.Media.SoundPool soundPool;
+        int mediaButtonClick, mediaBackSound, mediaPop;
+
+        //options, all on by default
+        public static bool boolMusicOn = true;
+        public static bool boolSoundOn = true;
+        public static bool boolVibrationOn = true;
+
+        public static int intGuideMessage = 0; //guide messages seen since the welcome message
+
+        Android.Media.MediaPlayer mpMusic; //the one background track, null when none
+        int intMusicTrack = 0; //raw id of the track in mpMusic
+
+        const float flSlideDistance = 1000f; //px a layout slides in from or out to
+        const float flIconCentre = 50f; //px, spin pivot
+
+        //////VVVV  Options and Sound VVVV//////
+
+        private void saveOptions()
+        {
+            var editor = Android.App.Application.Context.GetSharedPreferences("Options", FileCreationMode.Private).Edit();
+            editor.PutBoolean("boolMusicOn", boolMusicOn);
+            editor.PutBoolean("boolSoundOn", boolSoundOn);
+            editor.PutBoolean("boolVibrationOn", boolVibrationOn);
+            editor.PutBoolean("boolRandomDeck", boolRandomDeck);
+            editor.PutBoolean("boolHideResult", boolHideResult);
+            editor.Commit();
+        }
+
+        //callers check boolSoundOn
+        private void PlaySound(int sound, float volume, int n) => soundPool.Play(sound, volume, volume, 1, n, 1f);
+
+        //one looping track at a time, only while music is on; the same track keeps playing
+        private void PlayMusic(int track)
+        {
+            if (!boolMusicOn || (mpMusic != null && mpMusic.IsPlaying && intMusicTrack == track))
+            {
+                return;
+            }
+
+            StopMusic();
+            mpMusic = Android.Media.MediaPlayer.Create(this, track);
+            mpMusic.Looping = true;
+            mpMusic.Start();
+            intMusicTrack = track;
+        }
+
+        private void HomePageMusic() => PlayMusic(Resource.Raw.home_theme);
+        private void MediaBackSongPlay() => PlayMusic(Resource.Raw.background_song);
+        private void TestPageMusic() => PlayMusic(Resource.Raw.test_music);
+
+        private void StopMusic()
+        {
+            if (mpMusic != null)
+            {
+                mpMusic.Stop();
+                mpMusic.Release();
+                mpMusic = null;
+            }
+        }
+
+        //stops, or plays the track intCurrentLayout calls for, as the Options music toggle does
+        private void MusicSettings()
+        {
+            if (!boolMusicOn)
+            {
+                StopMusic();
+            }
+            else if (intCurrentLayout == 1 || intCurrentLayout == 2 || intCurrentLayout == 12 || intCurrentLayout == 13)
+            {
+                MediaBackSongPlay();
+            }
+            else if (intCurrentLayout == 0)
+            {
+                HomePageMusic();
+            }
+            else
+            {
+                TestPageMusic();
+            }
+        }
+
+        private void VibrationLightClick()
+        {
+            var vibrator = (Vibrator)ApplicationContext.GetSystemService(Context.VibratorService);
+            vibrator.Vibrate(50);
+        }
+
+        //////VVVV  Animations VVVV//////
+
+        //In ends with the view shown, Out with it gone
+        private void AnimateView(int id, Animation anim, bool boolShow)
+        {
+            View v = FindViewById(id);
+            anim.Duration = intDuration;
+            if (boolShow)
+            {
+                v.Visibility = ViewStates.Visible;
+            }
+            else
+            {
+                anim.AnimationEnd += delegate { v.Visibility = ViewStates.Gone; };
+            }
+            v.StartAnimation(anim);
+        }
+
+        private void SlideView(int id, float fromX, float toX, bool boolShow) => AnimateView(id, new TranslateAnimation(fromX, toX, 0f, 0f), boolShow);
+        private void FadeView(int id, bool boolShow) => AnimateView(id, boolShow ? new AlphaAnimation(0f, 1f) : new AlphaAnimation(1f, 0f), boolShow);
+
+        //a full turn, visibility untouched
+        private void SpinView(int id)
+        {
+            var spin = new RotateAnimation(0f, 360f, flIconCentre, flIconCentre);
+            spin.Duration = intDuration;
+            FindViewById(id).StartAnimation(spin);
+        }
+
+        //in from the right, out to the left
+        private void LayoutInAnimation(int id) => SlideView(id, flSlideDistance, 0f, true);
+        private void LayoutOutAnimation(int id) => SlideView(id, 0f, -flSlideDistance, false);
+        private void LayoutFadeInLeft(int id) => FadeView(id, true);
+        private void LayoutFadeOutLeft(int id) => FadeView(id, false);
+        private void LayoutFadeOutRightReview() => FadeView(Resource.Id.ReviewLayout, false);
+        private void CentralLayoutInAnimation() => SlideView(Resource.Id.CentralLayout, -flSlideDistance, 0f, true);
+        private void CentralLayoutOUTAnimation() => LayoutOutAnimation(Resource.Id.CentralLayout);
+        private void AnalysisLayoutInAnimation() => LayoutInAnimation(Resource.Id.AnalysisLayout);
+        private void OptionLayoutInAnimation() => LayoutInAnimation(Resource.Id.OptionLayout);
+        private void OptionLayoutOutAnimation() => LayoutOutAnimation(Resource.Id.OptionLayout);
+
+        //the test choice always opens on its first page (multiplayer hides it)
+        private void TestChoiceLayoutInAnimation()
+        {
+            FindViewById(Resource.Id.testSelection).Visibility = ViewStates.Visible;
+            LayoutInAnimation(Resource.Id.ChooseTestLayout);
+        }
+
+        private void MultiplayerChoiceLayoutInAnimation() => LayoutInAnimation(Resource.Id.multiplayerMode);
+        private void PracticeLayoutInAnimation() => LayoutInAnimation(Resource.Id.PracticeSelectionLayout);
+        private void PracticePageOUTAnimation() => LayoutOutAnimation(Resource.Id.PracticeSelectionLayout);
+        private void FocusLayoutInAnimation() => LayoutInAnimation(Resource.Id.FocusLayout);
+        private void rewardedLayoutInAnimation() => LayoutInAnimation(Resource.Id.rewardedLayout);
+        private void ShuffleInAnimation() => LayoutInAnimation(Resource.Id.ShuffleLayout);
+
+        //the welcome screen leaves for the shuffle
+        private void TransitionExitAnimation() => LayoutOutAnimation(Resource.Id.welcome_screen_title_box);
+        private void GuideSpinAnalysisAnimation() => SpinView(Resource.Id.imgGuide);
+        private void SpinLogoAnimation() => SpinView(Resource.Id.tvTitle);
+
+        //the chosen practice figures blink in
+        private void PracticeSelectedAnimation()
+        {
+            FadeView(Resource.Id.tboxPracticeCardNumber, true);
+            FadeView(Resource.Id.tboxTimeLimit, true);
+        }
+
+        private void TitleAnimation() => FadeView(Resource.Id.tboxTitle, true);
+        private void BringInSubHeader() => FadeView(Resource.Id.tboxSubtitle, true);
+
+        //the page text goes out, then the page intScorePage names comes in
+        private void AnalysisPageAnimation(float toX)
+        {
+            var anim = new TranslateAnimation(0f, toX, 0f, 0f);
+            anim.AnimationEnd += delegate
+            {
+                LoadScorePage();
+                SlideView(Resource.Id.AllScoresText, -toX, 0f, true);
+            };
+            AnimateView(Resource.Id.AllScoresText, anim, true);
+        }
+
+        private void AnalysisFWDOutAnimation() => AnalysisPageAnimation(-flSlideDistance);
+        private void AnalysisBACKOutAnimation() => AnalysisPageAnimation(flSlideDistance);
+
+        //////VVVV  Back VVVV//////
+
+        public override void OnBackPressed()
+        {
+            View customDeck = FindViewById(Resource.Id.custom_deck_details);
+            bool boolWelcomeShown = FindViewById(Resource.Id.main_button_layout_wrapper).Visibility == ViewStates.Visible;
+
+            //custom deck back to the welcome screen
+            if (boolWelcomeShown && customDeck.Visibility == ViewStates.Visible)
+            {
+                LayoutFadeOutLeft(Resource.Id.custom_deck_details);
+                LayoutFadeInLeft(Resource.Id.welcome_screen_title_box);
+                return;
+            }
+
+            switch (intCurrentLayout)
+            {
+                case 1:
+                    LayoutOutAnimation(Resource.Id.AnalysisLayout);
+                    ReturnHome();
+                    break;
+                case 2:
+                    OptionLayoutOutAnimation();
+                    ReturnHome();
+                    break;
+                case 4: //shuffle back to the welcome screen
+                    LayoutOutAnimation(Resource.Id.ShuffleLayout);
+                    LayoutFadeInLeft(Resource.Id.welcome_screen_title_box);
+                    intCurrentLayout = 0;
+                    break;
+                case 6:
+                    PracticePageOUTAnimation();
+                    ReturnHome();
+                    break;
+                case 7:
+                    LayoutOutAnimation(Resource.Id.FocusLayout);
+                    ReturnHome();
+                    break;
+                case 11: //rewarded offer back to the shuffle
+                    LayoutOutAnimation(Resource.Id.rewardedLayout);
+                    ShuffleInAnimation();
+                    intCurrentLayout = 4;
+                    break;
+                case 12:
+                    LayoutOutAnimation(Resource.Id.ChooseTestLayout);
+                    ReturnHome();
+                    break;
+                case 13: //multiplayer choice back to the test choice
+                    LayoutOutAnimation(Resource.Id.multiplayerMode);
+                    TestChoiceLayoutInAnimation();
+                    intCurrentLayout = 12;
+                    break;
+                case 14: //rewarded back to options
+                    LayoutOutAnimation(Resource.Id.rewardedLayout);
+                    OptionLayoutInAnimation();
+                    intCurrentLayout = 2;
+                    break;
+                default:
+                    if (boolWelcomeShown)
+                    {
+                        LayoutOutAnimation(Resource.Id.main_button_layout_wrapper);
+                        ReturnHome();
+                    }
+                    else
+                    {
+                        base.OnBackPressed();
+                    }
+                    break;
+            }
+        }
+
+        private void ReturnHome()
+        {
+            intCurrentLayout = 0;
+            CentralLayoutInAnimation();
+            HomePageMusic();
+        }
+
+        //////VVVV  Guide VVVV//////
+
+        private void GuideWelcomeMessage()
+        {
+            intGuideMessage = 0;
+            FindViewById<TextView>(Resource.Id.tboxGuideTitle).Text = "Welcome!";
+            FindViewById<TextView>(Resource.Id.tboxGuideText).Text = "Welcome to Are You Psychic! Take a test to measure your intuition, practise with fewer cards, or calm your mind in Focus first.";
+            LayoutFadeInLeft(Resource.Id.GuideNextLayout);
+        }
+
+        private void GuideMessageOutAnimation() => LayoutFadeOutLeft(Resource.Id.GuideNextLayout);
+
+        //the guide stays away until a reset removes the flag
+        private void GuideRequestAccepted()
+        {
+            var editor = Android.App.Application.Context.GetSharedPreferences("GuideMessage", FileCreationMode.Private).Edit();
+            editor.PutBoolean("GuideMessageViewed", true);
+            editor.Commit();
+
+            GuideMessageOutAnimation();
+        }
+
+        //////VVVV  Helpers VVVV//////
+
+        private bool isInternetOn()
+        {
+            return Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+        }
+
+        //n tells where it happened
+        private void exceptionCatcher(Exception e, int n)
+        {
+            Console.Error.WriteLine("Exception at " + n + ": " + e);
+            Toast.MakeText(this, "Sorry, something went wrong (" + n + "). Please try again.", ToastLength.Long).Show();
+        }
+
+        //feedback is kept under "feedback" as {user, text, date}
+        private void ShowPromptPopup(string title)
+        {
+            var builder = new AlertDialog.Builder(this, Resource.Style.AlertDialogTheme);
+            builder.SetTitle(title);
+            EditText etFeedback = new EditText(this);
+            builder.SetView(etFeedback);
+
+            builder.SetPositiveButton("Send", (senderAlert, args) =>
+            {
+                var post = Firebase.Database.FirebaseDatabase.Instance.GetReference("feedback").Push();
+                post.Child("user").SetValue(strUniqueUserID);
+                post.Child("text").SetValue(etFeedback.Text);
+                post.Child("date").SetValue(DateTime.Now.ToString("dd MMM yyyy"));
+
+                ShowPopup("Thank you!", "Your feedback has been sent.");
+            });
+            builder.SetNegativeButton("Cancel", (senderAlert, args) => { });
+
+            Dialog dialog = builder.Create();
+            dialog.Show();
+        }
+    
+
+        public static int intScorePage = 0; //0 scores, 1 practice, 2 tests, 3 best day, 4 online leaderboard
+        int intdeveloper = 0; //subtitle taps on page 3, 5 dumps the raw records
+
+        //best scores, zeroed by the Options reset (dates "0")
+        public static int intPlayerCorrects = 0;
+        public static int intPlayerAnaScore = 0;
+        public static int intThirdLifeScore = 0;
+        public static string intThirdLifeScoreDate = "0";
+        public static int intFourLifeScore = 0;
+        public static string intFourLifeScoreDate = "0";
+        public static int intFiveLifeScore = 0;
+        public static string intFiveLifeScoreDate = "0";
+        public static int intPracticeScore = 0;
+        public static string intPracticeScoreDate = "0";
+        public static int intAnalysisHighScore = 0;
+        public static string intAnalysisHighScoreDate = "0";
+        public static int intAnswerSpeedHighScore = 1200; //lower is better
+        public static string intAnswerSpeedHighScoreDate = "0";
+
+        public static string strScoreResetResult = "";
+        public static int intAllCompletedTestsCount = 0;
+
+        //the user's name on the online boards, "" while anonymous
+        public static string strUniqueUserID => Android.App.Application.Context.GetSharedPreferences("UserData", FileCreationMode.Private).GetString("username", "");
+
+        //the eight decks' cards, rebuilt by the reset
+        public static int positiveValueMaxRange = 52;
+        public static int intActiveCards = 52;
+        public static List<Card> MainCardList1 = new List<Card>();
+        public static List<Card> MainCardList2 = new List<Card>();
+        public static List<Card> MainCardList3 = new List<Card>();
+        public static List<Card> MainCardList4 = new List<Card>();
+        public static List<Card> MainCardList5 = new List<Card>();
+        public static List<Card> MainCardList6 = new List<Card>();
+        public static List<Card> MainCardList7 = new List<Card>();
+        public static List<Card> MainCardList8 = new List<Card>();
+
+        //stored history, read by retrieveData
+        List<string[]> listTestRecords = new List<string[]>();
+        List<string[]> listPracticeRecords = new List<string[]>();
+        List<string> listAllScores = new List<string>();
+
+        //////VVVV  Scores VVVV//////
+
+        private void LoadScorePage()
+        {
+            retrieveData();
+            updateScorePage();
+        }
+
+        private void retrieveData()
+        {
+            listTestRecords = ReadRecords("TestStats", "TestRawData");
+            listPracticeRecords = ReadRecords("PracticeStats", "PracticeRawData");
+
+            //"score - date|" entries
+            listAllScores = new List<string>();
+            foreach (string entry in ReadStored("Scores", "AllScores").Split('|'))
+            {
+                if (entry.Trim() != "")
+                {
+                    listAllScores.Add(entry.Trim());
+                }
+            }
+
+            intAllCompletedTestsCount = listTestRecords.Count;
+        }
+
+        //a missing key is no history
+        private string ReadStored(string prefs, string key)
+        {
+            return Android.App.Application.Context.GetSharedPreferences(prefs, FileCreationMode.Private).GetString(key, "") ?? "";
+        }
+
+        //records end with "~"; eight "|" fields, the third a number; others are skipped
+        private List<string[]> ReadRecords(string prefs, string key)
+        {
+            var list = new List<string[]>();
+            foreach (string record in ReadStored(prefs, key).Split('~'))
+            {
+                string[] fields = record.Trim().Split('|');
+                int n;
+                if (fields.Length == 8 && int.TryParse(fields[2], out n))
+                {
+                    list.Add(fields);
+                }
+            }
+            return list;
+        }
+
+        private static int RecordScore(string[] record)
+        {
+            return int.Parse(record[2]);
+        }
+
+        private void updateScorePage()
+        {
+            TextView tboxTitle = FindViewById<TextView>(Resource.Id.tboxAnalysisTitle);
+            TextView tboxSubtitle = FindViewById<TextView>(Resource.Id.tboxAnalysisSubtitle);
+            TextView tboxAllScores = FindViewById<TextView>(Resource.Id.AllScoresText);
+            TextView tboxHits = FindViewById<TextView>(Resource.Id.tboxAnalysisHits);
+            string nl = System.Environment.NewLine;
+            tboxHits.Text = "";
+
+            if (intScorePage == 0)
+            {
+                tboxTitle.Text = "Your Scores";
+                tboxSubtitle.Text = "Every recorded score";
+                tboxAllScores.Text = listAllScores.Count == 0 ? "No scores recorded." : string.Join(nl, listAllScores);
+            }
+            else if (intScorePage == 1)
+            {
+                tboxTitle.Text = "Practice Summary";
+                tboxSubtitle.Text = "Your practice rounds";
+                tboxAllScores.Text = strPracticeSummary;
+                if (listPracticeRecords.Count > 0)
+                {
+                    tboxAllScores.Text = "Practice rounds: " + listPracticeRecords.Count + nl +
+                        "Average score: " + listPracticeRecords.Average(RecordScore).ToString("0.0");
+                }
+            }
+            else if (intScorePage == 2)
+            {
+                tboxTitle.Text = "Test Summary";
+                tboxSubtitle.Text = "Your scored tests";
+                tboxAllScores.Text = strTestSummary;
+                if (listTestRecords.Count > 0)
+                {
+                    tboxAllScores.Text = "Tests completed: " + listTestRecords.Count + nl +
+                        "Average score: " + listTestRecords.Average(RecordScore).ToString("0.0") + nl +
+                        "Best score: " + listTestRecords.Max(RecordScore);
+                }
+            }
+            else if (intScorePage == 3)
+            {
+                tboxTitle.Text = "Best Day";
+                tboxSubtitle.Text = "When your intuition peaks";
+                tboxAllScores.Text = "Complete a few tests to find your best day.";
+
+                //the weekday (fourth field) with the best average; the first recorded wins a tie
+                var best = listTestRecords.GroupBy(r => r[3].Trim())
+                    .Select(day => new { Day = day.Key, Avg = day.Average(RecordScore), Tests = day.Count() })
+                    .OrderByDescending(day => day.Avg).FirstOrDefault();
+                if (best != null)
+                {
+                    tboxAllScores.Text = "Your best day is " + best.Day + ", with an average score of " + best.Avg.ToString("0.0") + " over " + best.Tests + " test(s).";
+                }
+            }
+            else
+            {
+                tboxTitle.Text = "Leaderboard";
+                f.showLeaderBoard(tboxSubtitle, tboxAllScores, tboxHits);
+            }
+        }
+
+        //loads the online board, then shows it if the leaderboard page is still open
+        private void GetGlobalScores()
+        {
+            try
+            {
+                f.getLeaderboard();
+
+                if (intCurrentLayout == 1 && intScorePage >= 4)
+                {
+                    updateScorePage();
+                }
+            }
+            catch (Exception e)
+            {
+                exceptionCatcher(e, 20);
+            }
+        }
+    
+
+        public static int intDeckSelection = 0; //0 = standard deck
+        public static int intShuffleTime = 0;
+        public static bool boolCameFromShuffle = false; //Options opened from the shuffle screen
+        public static int intExerciseSelection = 0; //0 = calm, 1 = focus, 2 = mindfulness
+        int[] intDeckImageIds = { Resource.Id.DeckImage1, Resource.Id.DeckImage2, Resource.Id.DeckImage3, Resource.Id.DeckImage4, Resource.Id.DeckImage5 };
+
+        //////VVVV  Playing VVVV//////
+
+        //Brings in the test's welcome screen, named after the round the caller set up
+        private void TransitionInitialLayout()
+        {
+            FindViewById<LinearLayout>(Resource.Id.main_button_layout_wrapper).Visibility = ViewStates.Visible;
+            FindViewById<LinearLayout>(Resource.Id.welcome_screen_title_box).Visibility = ViewStates.Visible;
+            FindViewById<LinearLayout>(Resource.Id.custom_deck_details).Visibility = ViewStates.Gone;
+
+            TextView tboxTitle = FindViewById<TextView>(Resource.Id.tboxTitle);
+            TextView tboxSubtitle = FindViewById<TextView>(Resource.Id.tboxSubtitle);
+            tboxTitle.Typeface = tboxSubtitle.Typeface = tfJulian;
+
+            if (boolPracticeRound)
+            {
+                tboxTitle.Text = "Practice Round";
+                string strTime = "no time limit";
+                if (intPracticeTime > 0)
+                {
+                    strTime = intPracticeTime + " second time limit";
+                }
+                tboxSubtitle.Text = intPracticeCardNumber + " cards, " + strTime;
+            }
+            else if (boolMultiplayer)
+            {
+                tboxTitle.Text = "Multiplayer";
+                tboxSubtitle.Text = boolOnlineMultiplayer ? "Online match" : "Offline match";
+            }
+            else
+            {
+                tboxTitle.Text = "Official Test";
+                tboxSubtitle.Text = "Scored test - shuffle when you are ready";
+            }
+        }
+
+        //Shows the welcome screen's buttons for a stage (0: shuffle and create deck)
+        private void buttonChanger(int stage)
+        {
+            ViewStates state = ViewStates.Gone;
+            if (stage == 0)
+            {
+                state = ViewStates.Visible;
+            }
+            FindViewById<Button>(Resource.Id.btnShuffle).Visibility = state;
+            FindViewById<Button>(Resource.Id.btnCreateDeck).Visibility = state;
+        }
+
+        //////VVVV  Custom Deck VVVV//////
+
+        //The n-th image of a deck is kept as {FilesDir}/{deck}_{n}.jpg
+        private string DeckImagePath(string deck, int n)
+        {
+            return System.IO.Path.Combine(FilesDir.AbsolutePath, deck + "_" + n + ".jpg");
+        }
+
+        private void ConfigureCustomDeck()
+        {
+            for (int i = 1; i <= 5; i++)
+            {
+                LoadImageFile("TestDeck", i, intDeckImageIds[i - 1]);
+            }
+        }
+
+        //Asks the device for a photo and keeps it as the deck's n-th image
+        private async Task UploadImageAsync(string deck, int n, int viewId)
+        {
+            try
+            {
+                FileResult photo = await MediaPicker.PickPhotoAsync();
+                //null = the user cancelled, keep what was there
+                if (photo == null)
+                {
+                    return;
+                }
+
+                System.IO.Directory.CreateDirectory(FilesDir.AbsolutePath);
+                using (System.IO.Stream source = await photo.OpenReadAsync())
+                using (System.IO.FileStream target = System.IO.File.Create(DeckImagePath(deck, n)))
+                {
+                    source.CopyTo(target);
+                }
+
+                LoadImageFile(deck, n, viewId);
+            }
+            catch
+            {
+                Toast.MakeText(this, "Sorry, that photo could not be used. Please try another.", ToastLength.Short).Show();
+            }
+        }
+
+        private void LoadImageFile(string deck, int n, int viewId)
+        {
+            string strPath = DeckImagePath(deck, n);
+            if (System.IO.File.Exists(strPath))
+            {
+                FindViewById<ImageView>(viewId).SetImageURI(Android.Net.Uri.Parse(strPath));
+            }
+        }
+
+        //True when all five images are saved, else names the missing ones
+        private bool CheckCustomDeckValid(string deck)
+        {
+            string strMissing = "";
+            for (int i = 1; i <= 5; i++)
+            {
+                if (!System.IO.File.Exists(DeckImagePath(deck, i)))
+                {
+                    strMissing += (strMissing == "" ? "" : ", ") + i;
+                }
+            }
+
+            if (strMissing == "")
+            {
+                return true;
+            }
+
+            ShowPopup("Deck Incomplete", "Your deck needs five images. Missing: " + strMissing + ". Tap a card to add its image.");
+            return false;
+        }
+
+        private void ClearCustomDeck(string deck, bool clearViews)
+        {
+            for (int i = 1; i <= 5; i++)
+            {
+                string strPath = DeckImagePath(deck, i);
+                if (System.IO.File.Exists(strPath))
+                {
+                    System.IO.File.Delete(strPath);
+                }
+
+                if (clearViews)
+                {
+                    FindViewById<ImageView>(intDeckImageIds[i - 1]).SetImageURI(null);
+                }
+            }
+        }
+
+        //////VVVV  Focus VVVV//////
+
+        //The chosen exercise at full alpha, the others dimmed, and named on the start button
+        private void FocusExerciseChanger()
+        {
+            FindViewById<ImageView>(Resource.Id.btnChooseCalm).Alpha = intExerciseSelection == 0 ? 1f : 0.5f;
+            FindViewById<ImageView>(Resource.Id.btnChooseFocus).Alpha = intExerciseSelection == 1 ? 1f : 0.5f;
+            FindViewById<ImageView>(Resource.Id.btnChooseMindfulness).Alpha = intExerciseSelection == 2 ? 1f : 0.5f;
+
+            FindViewById<Button>(Resource.Id.btnChooseExercise).Text = "Start " + FocusPage.strExerciseNames[intExerciseSelection];
+        }
+    
+
+        public static RewardedAd _rewardedAd; //kept by rewardedVidListener once loaded
+
+        //////VVVV  Ads VVVV//////
+
+        private void removeAds()
+        {
+            FindViewById<AdView>(Resource.Id.adView).Visibility = ViewStates.Gone;
+        }
+
+        //Shows and loads the banner at the bottom of Main (type 0, the only ad type shown there)
+        private void showAds(int intAdType)
+        {
+            AdView adView = FindViewById<AdView>(Resource.Id.adView);
+            //the unit id can only be set once
+            if (string.IsNullOrEmpty(adView.AdUnitId))
+            {
+                adView.AdUnitId = strBannerAdId;
+            }
+            adView.Visibility = ViewStates.Visible;
+            adView.LoadAd(NewAdRequest());
+        }
+
+        //Loads an interstitial; intlistener shows it once loaded and runs the queued task when it closes
+        private void CallInterstitial()
+        {
+            if (boolAdFree)
+            {
+                return;
+            }
+
+            try
+            {
+                InterstitialAd interstitial = new InterstitialAd(this);
+                interstitial.AdUnitId = strInterstitialAdId;
+                interstitial.AdListener = intlistener;
+                intlistener.adInterstitial = interstitial;
+                interstitial.LoadAd(NewAdRequest());
+            }
+            catch
+            {
+                //no ad: run the queued task at once
+                intlistener.RunNextTask();
+            }
+        }
+
+        private void StartRewarded()
+        {
+            RewardedAd.Load(this, strRewardedAdId, NewAdRequest(), rewardedVidListener);
+        }
+
+        private void ShowRewarded()
+        {
+            if (_rewardedAd != null)
+            {
+                _rewardedAd.Show(this, rewardedVidListener);
+                _rewardedAd = null;
+            }
+        }
+
+        //////VVVV  Purchases VVVV//////
+
+        //Shows the store price of the ad-free product on btnPurchase
+        private async void PurchaseGetPrice()
+        {
+            var billing = CrossInAppBilling.Current;
+            try
+            {
+                if (await billing.ConnectAsync())
+                {
+                    var products = await billing.GetProductInfoAsync(ItemType.InAppPurchase, strAdFreeProductId);
+                    foreach (InAppBillingProduct product in products ?? new InAppBillingProduct[0])
+                    {
+                        Button btnPurchase = FindViewById<Button>(Resource.Id.btnPurchase);
+                        btnPurchase.Text = "Go Ad Free " + product.LocalizedPrice;
+                        btnPurchase.Visibility = ViewStates.Visible;
+                        break;
+                    }
+                }
+            }
+            catch
+            {
+                //no price: the button stays hidden
+            }
+            finally
+            {
+                await billing.DisconnectAsync();
+            }
+        }
+
+        //Buys the ad-free product; only a paid purchase removes the ads
+        private async Task PurchaseAdFreeAsync()
+        {
+            var billing = CrossInAppBilling.Current;
+            try
+            {
+                if (!await billing.ConnectAsync())
+                {
+                    BonusPopupResult("Could not reach the store. Please try again later.", false);
+                    return;
+                }
+
+                var purchase = await billing.PurchaseAsync(strAdFreeProductId, ItemType.InAppPurchase);
+
+                if (purchase != null && purchase.State == PurchaseState.Purchased)
+                {
+                    boolAdFree = true;
+
+                    Android.Content.ISharedPreferences purchases = Application.Context.GetSharedPreferences("Purchases", FileCreationMode.Private);
+                    var purchasesEditor = purchases.Edit();
+                    purchasesEditor.PutBoolean("AdFree", true);
+                    purchasesEditor.Commit();
+
+                    removeAds();
+                    BonusPopupResult("Thank you! Ads are now removed.", true);
+                }
+                else
+                {
+                    BonusPopupResult("The purchase was not completed, so ads stay on.", false);
+                }
+            }
+            catch (InAppBillingPurchaseException e)
+            {
+                if (e.PurchaseError == PurchaseError.UserCancelled)
+                {
+                    BonusPopupResult("The purchase was cancelled, so ads stay on.", false);
+                }
+                else
+                {
+                    BonusPopupResult("The purchase could not be completed. Please try again later.", false);
+                }
+            }
+            catch
+            {
+                BonusPopupResult("The purchase could not be completed. Please try again later.", false);
+            }
+            finally
+            {
+                await billing.DisconnectAsync();
+            }
+        }
+
+        //////VVVV  Review and Share VVVV//////
+
+        private void RequestReview()
+        {
+            CrossStoreReview.Current.RequestReview(false);
+        }
+
+        private void shareApp()
+        {
+            CrossShare.Current.Share(new Plugin.Share.Abstractions.ShareMessage
+            {
+                Title = "Are You Psychic",
+                Text = "Are you psychic? Test your intuition with me and compare our scores!",
+                Url = "https://play.google.com/store/apps/details?id=com.psychicapp.android_ayp2"
+            });
+        }
+    
+
+        //display name of the reward tokens
+        public const string RewardToken = "Psychic Token";
+
+        //tasks after the focus exercises (intNextTask 1 to 3)
+        public const int intTaskPractice = 4;
+        public const int intTaskStandard = 5;
+        public const int intTaskMulti = 6;
+
+        public static bool boolMorseMode = false;
+        public static bool boolColorBlind = false;
+
+        //guide title and insight of the latest result
+        public static string lblGuideTitle = "";
+        public static string strInsightTitle = "";
+        public static string strInsightMessage = "";
+        public static int intCurrentResult = 0;
+
+        //latest opponent's rating
+        RRMaths latestRRMaths = new RRMaths();
+
+        //home screen helper and the "general" settings node
+        HomeView homeView;
+        HomeView view => homeView ?? (homeView = new HomeView(this));
+        Firebase.Database.DatabaseReference dbGeneral => Firebase.Database.FirebaseDatabase.Instance.GetReference("general");
+
+        View captionGroup => FindViewById(Resource.Id.captionGroup);
+        View btnNextQuestion => FindViewById(Resource.Id.btnNextQuestion);
+
+        //////VVVV  Home screen helpers VVVV//////
+
+        private void SaveName()
+        {
+            var editor = SaveFile.Prefs().Edit();
+            editor.PutString("strUserName", file.strUserName);
+            editor.Commit();
+        }
+
+        //opens the tree: test choice for Sequence, exercise choice for Focus
+        private void SetUpTree(int intItem)
+        {
+            bool boolFocus = intItem == (int)TreeItem.Focus;
+            FindViewById(Resource.Id.ChooseExerciseLayout).Visibility = boolFocus ? ViewStates.Visible : ViewStates.Gone;
+            ChooseTestLayout.Visibility = boolFocus ? ViewStates.Gone : ViewStates.Visible;
+        }
+
+        //syncs the option toggles with the settings for layout (0 = central)
+        private void OptionsSetUp(int layout)
+        {
+            intCurrentLayout = layout;
+            FindViewById<ToggleButton>(Resource.Id.ToggleMusic).Checked = boolMusicOn;
+            FindViewById<ToggleButton>(Resource.Id.ToggleSound).Checked = boolSoundOn;
+            FindViewById<ToggleButton>(Resource.Id.ToggleVibration).Checked = boolVibrationOn;
+            FindViewById<ToggleButton>(Resource.Id.ToggleRandomDeck).Checked = boolRandomDeck;
+            FindViewById<ToggleButton>(Resource.Id.ToggleHideResult).Checked = boolHideResult;
+        }
+
+        //seconds as "m:ss"
+        private string timeConvert(int seconds)
+        {
+            return (seconds / 60) + ":" + (seconds % 60).ToString("00");
+        }
+
+        //central screen's results count and top score
+        private void updateScoreLabels()
+        {
+            FindViewById<TextView>(Resource.Id.num_results_save).Text = file.intResultsFinished.ToString();
+            FindViewById<TextView>(Resource.Id.tboxStudyGoal).Text = "Top Score: " + intCurrentTopScore;
+        }
+
+        private void openCentral()
+        {
+            intCurrentLayout = 0;
+            FindViewById(Resource.Id.CentralLayout).Visibility = ViewStates.Visible;
+            if (boolMusicOn)
+            {
+                HomePageMusic();
+            }
+        }
+
+        //offers the rate-and-review button once a test is finished
+        private void getRRbutton()
+        {
+            FindViewById(Resource.Id.ReviewLayout).Visibility = file.intResultsFinished > 0 ? ViewStates.Visible : ViewStates.Gone;
+        }
+
+        //calm on shows its captions, off hides them
+        private void toggleCalmState()
+        {
+            FindViewById(Resource.Id.svCaptionText).Visibility = calmVisible ? ViewStates.Visible : ViewStates.Gone;
+            if (!calmVisible)
+            {
+                captionGroup.Visibility = ViewStates.Gone;
+            }
+        }
+
+        private void changeCalmImages(bool boolCalmOn)
+        {
+            FindViewById(Resource.Id.btnChooseCalm).Alpha = boolCalmOn ? 1f : 0.5f;
+        }
+
+        //first practice: straight from the selection into the round
+        private void practiceSelctionDone()
+        {
+            boolPracticeRound = true;
+            intNextTask = intTaskPractice;
+            FindViewById(Resource.Id.PracticeSelectionLayout).Visibility = ViewStates.Gone;
+            TransitionInitialLayout();
+        }
+
+        //opens the studio's messenger page
+        private void visitFacebook()
+        {
+            Intent myintent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("https://m.me/ExampleStudio"));
+            myintent.AddFlags(ActivityFlags.NewTask);
+            Android.App.Application.Context.StartActivity(myintent);
+        }
+    
     }
 }
