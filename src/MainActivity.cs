@@ -1814,10 +1814,7 @@ namespace Android_AYP2
         {
             intCurrentLayout = 0;
             FindViewById(Resource.Id.CentralLayout).Visibility = ViewStates.Visible;
-            if (boolMusicOn)
-            {
-                HomePageMusic();
-            }
+            HomePageMusic();
         }
 
         //offers the rate-and-review button once a test is finished
@@ -1857,6 +1854,5 @@ namespace Android_AYP2
             myintent.AddFlags(ActivityFlags.NewTask);
             Android.App.Application.Context.StartActivity(myintent);
         }
-    
     }
 }
