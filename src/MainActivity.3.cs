@@ -294,6 +294,7 @@ namespace Android_AYP2
             // shuffle layout and is tracked as layout 11.
             if (!boolAdFree)
             {
+                StartRewarded();
                 intCurrentLayout = 11;
                 ShuffleLayout.Visibility = ViewStates.Gone;
                 rewardedLayout.Visibility = ViewStates.Visible;

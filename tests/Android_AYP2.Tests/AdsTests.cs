@@ -61,6 +61,16 @@ namespace Android_AYP2.Tests
         }
 
         [Fact]
+        public void YesOnTheShuffleScreensOfferAddsTheRewardToStoredTokens()
+        {
+            Start();
+            Do("tap btnStart", "tap btnStartOfficial", "tap btnShuffle", "tap btnRewardedOffer");
+            Assert.Contains("ad: rewarded shown", Do("tap btnYes"));
+            Assert.Equal(10, Tokens());
+            Assert.NotEqual("", Shown("ShuffleLayout"));
+        }
+
+        [Fact]
         public void ReviewRequestReachesTheStore()
         {
             Start();
@@ -93,7 +103,6 @@ namespace Android_AYP2.Tests
             Assert.Contains("ad: rewarded shown", Rewarded());
             Assert.Equal(20, Tokens());
 
-            Do("tap btnRewardedOffer");
             Assert.DoesNotContain("ad: rewarded shown", Do("tap btnYes"));
             Assert.Equal(20, Tokens());
         }
