@@ -1129,6 +1129,14 @@ namespace Android_AYP2
                 return;
             }
 
+            //the test welcome screen back home, whatever layout its start left
+            if (boolWelcomeShown && intCurrentLayout != 4 && intCurrentLayout != 11)
+            {
+                LayoutOutAnimation(Resource.Id.main_button_layout_wrapper);
+                ReturnHome();
+                return;
+            }
+
             switch (intCurrentLayout)
             {
                 case 1:
@@ -1172,15 +1180,7 @@ namespace Android_AYP2
                     intCurrentLayout = 2;
                     break;
                 default:
-                    if (boolWelcomeShown)
-                    {
-                        LayoutOutAnimation(Resource.Id.main_button_layout_wrapper);
-                        ReturnHome();
-                    }
-                    else
-                    {
-                        base.OnBackPressed();
-                    }
+                    base.OnBackPressed();
                     break;
             }
         }

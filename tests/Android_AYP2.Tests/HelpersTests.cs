@@ -45,6 +45,13 @@ namespace Android_AYP2.Tests
             Do("back");
             Assert.NotEqual("", Shown("CentralLayout"));
 
+            foreach (string strWelcome in new[] { "tap btnPractice|tap btnStartPractice", "tap btnStartMultiplayer|tap btnOnlineMulti", "tap btnStartMultiplayer|tap btnOfflineMulti" })
+            {
+                Do(("tap btnStart|" + strWelcome + "|back").Split('|'));
+                Assert.NotEqual("", Shown("CentralLayout"));
+                Assert.Equal("", Shown("main_button_layout_wrapper"));
+            }
+
             Assert.DoesNotContain("not on screen", Do("tap btnOptions", "tap btnRewarded"));
             Do("back");
             Assert.NotEqual("", Shown("OptionLayout"));
