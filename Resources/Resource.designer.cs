@@ -45,6 +45,7 @@ namespace Android_AYP2
             public const int analysisLayout = 0x7f0a0022;
             public const int analysisNextCard = 0x7f0a0023;
             public const int btnBack = 0x7f0a0024;
+            public const int btnChangeName = 0x7f0a008d;
             public const int btnChooseCalm = 0x7f0a0025;
             public const int btnChooseExercise = 0x7f0a0026;
             public const int btnChooseFocus = 0x7f0a0027;

@@ -272,6 +272,8 @@ namespace Android_AYP2
             // fetches the store price.
             btnPurchase.Visibility = ViewStates.Invisible;
             btnPurchase.Click += purchaseAdFreeClick;
+            FindViewById<Button>(Resource.Id.btnChangeName).Click += notificationsButtonClick;
+            FindViewById<ImageView>(Resource.Id.btnContact).Click += delegate { contactTheDevelopers(); };
             btnScores.Click += delegate {
                 if (boolSoundOn == true)
                 {

@@ -90,6 +90,31 @@ namespace Android_AYP2.Tests
         }
 
         [Fact]
+        public void ChangedNameIsStoredAndEndsTheAnonymousWarningAndAnEmptyOneIsAnonymous()
+        {
+            Start();
+            Do("tap btnOptions", "tap btnChangeName", "type editTextName Zed");
+            Assert.Contains("dialog: Success!", Do("button Save"));
+            Assert.Equal("Zed", MainActivity.strUniqueUserID);
+            Assert.DoesNotContain("User Anonymous", Do("button Close", "back", "tap btnLeaderBoard"));
+
+            Do("back", "tap btnOptions", "tap btnChangeName");
+            Assert.Contains("\"Zed\"", Shown("editTextName"));
+            Do("type editTextName", "button Save");
+            Assert.Equal("Anonymous", MainActivity.strUniqueUserID);
+        }
+
+        [Fact]
+        public void ContactByEmailSendsToTheSupportAddress()
+        {
+            Start();
+            Assert.Contains("dialog: Contact Us", Do("tap btnOptions", "tap btnContact"));
+            string strRun = Do("button Contact us via Email");
+            Assert.StartsWith("intent: android.intent.action.SEND", strRun);
+            Assert.Contains("EMAIL=support@psychic-app.example", strRun);
+        }
+
+        [Fact]
         public void PracticeArrowsKeepTheirRangesAndDimAtEachEnd()
         {
             Start();
