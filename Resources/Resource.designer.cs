@@ -92,6 +92,8 @@ namespace Android_AYP2
             public const int btnYes = 0x7f0a0050;
             public const int btnYoo = 0x7f0a0051;
             public const int captionGroup = 0x7f0a0052;
+            public const int circle = 0x7f0a008e;
+            public const int cross = 0x7f0a008f;
             public const int customDeckTitle = 0x7f0a0053;
             public const int custom_deck_details = 0x7f0a0054;
             public const int editTextName = 0x7f0a0055;

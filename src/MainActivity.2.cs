@@ -821,8 +821,9 @@ namespace Android_AYP2
 
 
                 // The local fields were zeroed above, so each online node gets score 0 and date
-                // "0". The speed record gets 1200 rather than 0. These writes use strUniqueUserID
-                // with no empty check, unlike the leaderboard, name and feedback buttons.
+                // "0". The speed record gets 1200 rather than 0. An anonymous user has no node.
+                if (strUniqueUserID != "")
+                {
                 var _3LifeScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("3LifeScore");
                 _3LifeScoreReference.Child("score").SetValue(intThirdLifeScore);
                 _3LifeScoreReference.Child("date").SetValue(intThirdLifeScoreDate);
@@ -846,6 +847,7 @@ namespace Android_AYP2
                 var AnaSpeedScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("SpeedLifeScore");
                 AnaSpeedScoreReference.Child("score").SetValue(intAnswerSpeedHighScore);
                 AnaSpeedScoreReference.Child("date").SetValue(intAnswerSpeedHighScoreDate);
+                }
 
                 // After a reset, intActiveCards goes back to 52 and all eight MainCardList
                 // collections are rebuilt. Each list holds positiveValueMaxRange cards built as

@@ -676,12 +676,14 @@ namespace Android_AYP2
         private void saveTestDeckClick(object Sender, EventArgs Args)
         {
             // The custom deck is applied to the card images only when the deck passes validation.
-            // Only images 1 to 3 are loaded, onto the waves, star and square views.
+            // Images 1 to 5 are loaded, onto the waves, star, square, circle and cross views.
             if(CheckCustomDeckValid( "TestDeck"))
             {
                 LoadImageFile("TestDeck", 1, Resource.Id.waves);
                 LoadImageFile("TestDeck", 2, Resource.Id.star);
                 LoadImageFile("TestDeck", 3, Resource.Id.square);
+                LoadImageFile("TestDeck", 4, Resource.Id.circle);
+                LoadImageFile("TestDeck", 5, Resource.Id.cross);
                 
                 OnBackPressed();
                 Toast.MakeText(Android.App.Application.Context, "Custom deck saved", ToastLength.Long).Show();

@@ -101,6 +101,8 @@ namespace Android_AYP2.Tests
             Assert.Contains("TestDeck_1.jpg", Shown("waves"));
             Assert.Contains("TestDeck_2.jpg", Shown("star"));
             Assert.Contains("TestDeck_3.jpg", Shown("square"));
+            Assert.Contains("TestDeck_4.jpg", Shown("circle"));
+            Assert.Contains("TestDeck_5.jpg", Shown("cross"));
 
             Do("back", "tap btnCreateDeck", "tap btnClearDeck");
             Assert.DoesNotContain("image=", Shown("DeckImage2"));

@@ -110,6 +110,11 @@ namespace Android_AYP2.Tests
 
             Assert.NotEqual("", Shown("CentralLayout"));
             Assert.Equal("", Shown("OptionLayout"));
+
+            // An anonymous reset writes no node online
+            WritePrefs("UserData", "username", "");
+            Do("tap btnOptions", "tap btnResetScore", "button Reset");
+            Assert.Equal(new[] { "Zed" }, JsonNode.Parse(DatabaseJson())["users"].AsObject().Select(u => u.Key));
         }
 
         [Fact]
