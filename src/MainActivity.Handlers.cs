@@ -379,8 +379,6 @@ namespace Android_AYP2
             Android.App.AlertDialog.Builder alertbox = new Android.App.AlertDialog.Builder(this, Resource.Style.AlertDialogTheme);
             alertbox.SetTitle("Change Display Name");
 
-            LinearLayout layout = new LinearLayout(this);
-
             View bonusView = LayoutInflater.Inflate(Resource.Layout.popup_changeName, null);
 
             alertbox.SetMessage("Enter your name as you would like it to appear on the Leaderboards in future.");
@@ -390,7 +388,7 @@ namespace Android_AYP2
             EditText et = bonusView.FindViewById<EditText>(Resource.Id.editTextName);
             if(s.Length > 0) { et.Text = s; }
 
-            alertbox.SetPositiveButton("Save", async (senderAlert, args) => {
+            alertbox.SetPositiveButton("Save", (senderAlert, args) => {
                 try
                 {
                     s = et.Text;

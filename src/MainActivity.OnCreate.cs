@@ -26,7 +26,6 @@ namespace Android_AYP2
             // mode applies from the first layout pass.
             this.Window.SetFlags(WindowManagerFlags.Fullscreen, WindowManagerFlags.Fullscreen);
             base.OnCreate(savedInstanceState);
-            var serverClient = CrossCurrentActivity.Current;
             SetContentView(Resource.Layout.Main);
 
             // Saved data, the ad-free purchase and the sounds load before any handler can run.
@@ -202,7 +201,6 @@ namespace Android_AYP2
             
             var btnGuideNext = FindViewById<ImageView>(Resource.Id.btnGuideNext);
 
-            btnRemoveAds = FindViewById<Button>(Resource.Id.btnRemoveAds);
 
             var btnUpdateName = FindViewById<Button>(Resource.Id.btnUpdateName);
 
@@ -364,7 +362,7 @@ namespace Android_AYP2
                 TextView T3 = (TextView)FindViewById(Resource.Id.LayoutOfficialText3);
 
                 TextView TB1 = (TextView)FindViewById(Resource.Id.tboxSubOfficial);
-                TB1.Typeface = TB1.Typeface = tfJulian;
+                TB1.Typeface = tfJulian;
                 T3.Typeface = T2.Typeface = T1.Typeface = tfJulian;
 
 
@@ -480,9 +478,6 @@ namespace Android_AYP2
 
 
 
-                AbsoluteLayout L1 = (AbsoluteLayout)FindViewById(Resource.Id.BGphoto);
-                TextView T1 = (TextView)FindViewById(Resource.Id.tboxTitle);
-                TextView T2 = (TextView)FindViewById(Resource.Id.tboxSubtitle);
 
 
 
@@ -762,9 +757,6 @@ namespace Android_AYP2
                 intDeckSelection = 0;
 
 
-                AbsoluteLayout L1 = (AbsoluteLayout)FindViewById(Resource.Id.BGphoto);
-                TextView T1 = (TextView)FindViewById(Resource.Id.tboxTitle);
-                TextView T2 = (TextView)FindViewById(Resource.Id.tboxSubtitle);
 
                 PracticePageOUTAnimation();
 

@@ -205,10 +205,6 @@ namespace Android_AYP2
             // The rewarded button shows "Loading" until other code replaces the label.
             btnRewarded.Text = "Loading";
 
-            Task.Run(() =>
-            {
-            }).ConfigureAwait(continueOnCapturedContext: false);
-
             btnFeedback.Click += delegate //Open messaging page
             {
                 // The same messenger intent is used by the contact icon. NewTask is added because
@@ -224,8 +220,7 @@ namespace Android_AYP2
                 OptionsSetUp(0);
                 // Choosing an exercise opens the tree at the Focus item, while the official test
                 // start opens it at Sequence.
-                int intTest = ((int)TreeItem.Focus);
-                SetUpTree(intTest);
+                SetUpTree((int)TreeItem.Focus);
             };
 
             btnUpdateName.Click += delegate
@@ -494,8 +489,7 @@ namespace Android_AYP2
                     rewardedLayout.Visibility = ViewStates.Gone;
                     testSelection.Visibility = ViewStates.Gone;
 
-                    int intOption = (int)TreeItem.Sequence;
-                    SetUpTree(intOption);
+                    SetUpTree((int)TreeItem.Sequence);
                     btnBack.Visibility = ViewStates.Visible;
                 }
                 catch
@@ -674,8 +668,7 @@ namespace Android_AYP2
                 CentralLayout.Visibility = ViewStates.Gone;
                 AnalysisLayout.Visibility = ViewStates.Visible;
 
-                int intQuestion = ((int)Question.ScoreLine);
-                view.refreshScoreLine(intQuestion);
+                view.refreshScoreLine((int)Question.ScoreLine);
             };
 
             btnContact.Click += delegate //Open messaging page
