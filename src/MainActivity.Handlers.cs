@@ -207,7 +207,7 @@ namespace Android_AYP2
         /// </summary>
         private void analysisNextClick(object a, EventArgs b)
         {
-            if (intScorePage < 3 || (intScorePage >= 4 && intScorePage < 7 && f.listMonthlyTop.Count > 1))
+            if (intScorePage < 3 || (intScorePage >= 4 && intScorePage < 7 && leaderboard.listMonthlyTop.Count > 1))
             {
                 AnalysisFWDOutAnimation();
                 intScorePage++;
@@ -311,12 +311,12 @@ namespace Android_AYP2
         {
             if (intScorePage == 3)
             {
-                intdeveloper++;
+                intDeveloperTaps++;
             }
 
-            if (intdeveloper == 5)
+            if (intDeveloperTaps == 5)
             {
-                intdeveloper = 0;
+                intDeveloperTaps = 0;
                 tboxAnalysisSubtitle.Text = "Debug mode";
 
                 TextView tboxAllScores = FindViewById<TextView>(Resource.Id.AllScoresText);
@@ -358,7 +358,7 @@ namespace Android_AYP2
         /// Waits for the purchase flow to finish before showing the shuffle layout again. The flag
         /// set first records that the flow started from the shuffle screen.
         /// </summary>
-        private async void accountButtonClick(object a, EventArgs b)
+        private async void goToStoreButtonClick(object a, EventArgs b)
         {
             boolCameFromShuffle = true;
             await PurchaseAdFreeAsync();
@@ -371,7 +371,7 @@ namespace Android_AYP2
         /// Edits the leaderboard display name kept under "username" in UserData. The current name
         /// is filled in when one exists.
         /// </summary>
-        private void notificationsButtonClick(object a, EventArgs b)
+        private void changeNameButtonClick(object a, EventArgs b)
         {
             Android.Content.ISharedPreferences UserID = Application.Context.GetSharedPreferences("UserData", FileCreationMode.Private);
             string s = UserID.GetString("username", "");

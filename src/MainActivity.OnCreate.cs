@@ -247,7 +247,7 @@ namespace Android_AYP2
             title2 = FindViewById<TextView>(Resource.Id.title2);
             btnYes.Click += rewardedYesClick;
             btnNo.Click += ShuffleBACKClick;
-            btnGoToStore.Click += accountButtonClick;
+            btnGoToStore.Click += goToStoreButtonClick;
             FindViewById<Button>(Resource.Id.btnRewardedOffer).Click += showRewardedOfferClick;
 
             // Test welcome screen and custom deck
@@ -270,7 +270,7 @@ namespace Android_AYP2
             // fetches the store price.
             btnPurchase.Visibility = ViewStates.Invisible;
             btnPurchase.Click += purchaseAdFreeClick;
-            FindViewById<Button>(Resource.Id.btnChangeName).Click += notificationsButtonClick;
+            FindViewById<Button>(Resource.Id.btnChangeName).Click += changeNameButtonClick;
             FindViewById<ImageView>(Resource.Id.btnContact).Click += delegate { contactTheDevelopers(); };
             btnScores.Click += delegate {
                 if (boolSoundOn == true)
@@ -791,25 +791,25 @@ namespace Android_AYP2
                 intPlayerAnaScore = 0;
 
                 intThirdLifeScore = 0;
-                intThirdLifeScoreDate = "0";
+                strThirdLifeScoreDate = "0";
 
                 intFourLifeScore = 0;
-                intFourLifeScoreDate = "0";
+                strFourLifeScoreDate = "0";
 
                 intFiveLifeScore = 0;
-                intFiveLifeScoreDate = "0";
+                strFiveLifeScoreDate = "0";
 
                 intPracticeScore = 0;
-                intPracticeScoreDate = "0";
+                strPracticeScoreDate = "0";
 
                 intAnalysisHighScore = 0;
-                intAnalysisHighScoreDate = "0";
+                strAnalysisHighScoreDate = "0";
 
                 // The speed record resets to 1200 while every other score resets to 0, so speed
                 // works as a value to beat downward, and 0 would be a record that could never be
                 // beaten.
                 intAnswerSpeedHighScore = 1200;
-                intAnswerSpeedHighScoreDate = "0";
+                strAnswerSpeedHighScoreDate = "0";
 
 
                 // The local fields were zeroed above, so each online node gets score 0 and date
@@ -818,27 +818,27 @@ namespace Android_AYP2
                 {
                 var _3LifeScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("3LifeScore");
                 _3LifeScoreReference.Child("score").SetValue(intThirdLifeScore);
-                _3LifeScoreReference.Child("date").SetValue(intThirdLifeScoreDate);
+                _3LifeScoreReference.Child("date").SetValue(strThirdLifeScoreDate);
 
                 var _4LifeScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("4LifeScore");
                 _4LifeScoreReference.Child("score").SetValue(intFourLifeScore);
-                _4LifeScoreReference.Child("date").SetValue(intFourLifeScoreDate);
+                _4LifeScoreReference.Child("date").SetValue(strFourLifeScoreDate);
 
                 var _5LifeScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("5LifeScore");
                 _5LifeScoreReference.Child("score").SetValue(intFiveLifeScore);
-                _5LifeScoreReference.Child("date").SetValue(intFiveLifeScoreDate);
+                _5LifeScoreReference.Child("date").SetValue(strFiveLifeScoreDate);
 
                 var PracticeScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("PracticeScore");
                 PracticeScoreReference.Child("score").SetValue(intPracticeScore);
-                PracticeScoreReference.Child("date").SetValue(intPracticeScoreDate);
+                PracticeScoreReference.Child("date").SetValue(strPracticeScoreDate);
 
                 var AnaLifeScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("AnaLifeScore");
                 AnaLifeScoreReference.Child("score").SetValue(intAnalysisHighScore);
-                AnaLifeScoreReference.Child("date").SetValue(intAnalysisHighScoreDate);
+                AnaLifeScoreReference.Child("date").SetValue(strAnalysisHighScoreDate);
 
                 var AnaSpeedScoreReference = FirebaseDatabase.Instance.GetReference("users").Child(strUniqueUserID).Child("SpeedLifeScore");
                 AnaSpeedScoreReference.Child("score").SetValue(intAnswerSpeedHighScore);
-                AnaSpeedScoreReference.Child("date").SetValue(intAnswerSpeedHighScoreDate);
+                AnaSpeedScoreReference.Child("date").SetValue(strAnswerSpeedHighScoreDate);
                 }
 
                 // After a reset, intActiveCards goes back to 52 and all eight MainCardList

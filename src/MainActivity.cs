@@ -302,8 +302,8 @@ namespace Android_AYP2
             // the stock test summary.
             void nextResult()
             {
-                lblGuideTitle = "Test Done: " + (intCurrentResult + 1).ToString();
-                tboxGuideTitle.Text = lblGuideTitle;
+                strGuideTitle = "Test Done: " + (intCurrentResult + 1).ToString();
+                tboxGuideTitle.Text = strGuideTitle;
 
                 strInsightTitle = "Test Summary:";
                 if (intCurrentResult == 0)
@@ -324,16 +324,16 @@ namespace Android_AYP2
             {
                 if (file.intPracticeCompletes == 0)
                 {
-                    lblGuideTitle = "Practice Round:";
-                    tboxGuideTitle.Text = lblGuideTitle;
+                    strGuideTitle = "Practice Round:";
+                    tboxGuideTitle.Text = strGuideTitle;
 
                     strInsightTitle = "Practice Round Summary:";
                     strInsightMessage = strPracticeSummary;
                 }
                 else
                 {
-                    lblGuideTitle = view.getNthPracticeText(file.intPracticeCompletes + 1);
-                    tboxGuideTitle.Text = lblGuideTitle;
+                    strGuideTitle = view.getNthPracticeText(file.intPracticeCompletes + 1);
+                    tboxGuideTitle.Text = strGuideTitle;
 
                     strInsightTitle = "Practice Round Summary:";
                     strInsightMessage = "Total " + file.strUserName + "! Round 2 done." +
@@ -727,7 +727,7 @@ namespace Android_AYP2
 
                 // Leaderboard text is filled before the dialog is built, so the popup opens with
                 // whatever data the fetcher currently holds.
-                f.showLeaderBoard(text, txtNameList, txtHitList);
+                leaderboard.showLeaderBoard(text, txtNameList, txtHitList);
 
                 // create the AlertDialog builder - this is the dark bit in the middle with the text
                 Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(this);
@@ -754,7 +754,7 @@ namespace Android_AYP2
         }
 
         //Create test score data
-        private void TestDataAnalysis2()
+        private void TestDataScores()
         {
             // Writes sample score data as "score - day" entries, each ended by "|", under the
             // Scores preferences.
@@ -898,7 +898,7 @@ namespace Android_AYP2
         string strPracticeSummary = "Here you will also see a summary of your practice tests and how to boost your intuitive accuracy.";
         string strTestSummary = "Here you will see guidance on how to get the best result in scored tests. Complete a few more tests to start gaining Insights!";
 
-        AdlistenerCustom intlistener = new AdlistenerCustom();
+        AdlistenerCustom interstitialListener = new AdlistenerCustom();
         RewardedVidListenerCustom rewardedVidListener = new RewardedVidListenerCustom();
 
         int intDuration = 1000;
@@ -907,14 +907,14 @@ namespace Android_AYP2
         /// These statics are all 0 and are read when GuideTravel is built, so the animation starts
         /// with zero offsets.
         /// </summary>
-        static float intXstart = 0; //animated belt start position and end position
-        static float intXend = 0;
-        static float intYstart = 0;
-        static float intYend = 0;
-        TranslateAnimation GuideTravel = new TranslateAnimation(intXstart, intXend, intYstart, intYend);
+        static float flXstart = 0; //animated belt start position and end position
+        static float flXend = 0;
+        static float flYstart = 0;
+        static float flYend = 0;
+        TranslateAnimation GuideTravel = new TranslateAnimation(flXstart, flXend, flYstart, flYend);
 
         public static float flFontSize = 16;
-        AreYouPsychic.FetchLeaderboard f = new AreYouPsychic.FetchLeaderboard();
+        AreYouPsychic.FetchLeaderboard leaderboard = new AreYouPsychic.FetchLeaderboard();
         /// <summary>
         /// Both lowest-leaderboard values start at -1.
         /// </summary>
@@ -1246,23 +1246,23 @@ namespace Android_AYP2
     
 
         public static int intScorePage = 0; //0 scores, 1 practice, 2 tests, 3 best day, 4 online leaderboard
-        int intdeveloper = 0; //subtitle taps on page 3, 5 dumps the raw records
+        int intDeveloperTaps = 0; //subtitle taps on page 3, 5 dumps the raw records
 
         //best scores, zeroed by the Options reset (dates "0")
         public static int intPlayerCorrects = 0;
         public static int intPlayerAnaScore = 0;
         public static int intThirdLifeScore = 0;
-        public static string intThirdLifeScoreDate = "0";
+        public static string strThirdLifeScoreDate = "0";
         public static int intFourLifeScore = 0;
-        public static string intFourLifeScoreDate = "0";
+        public static string strFourLifeScoreDate = "0";
         public static int intFiveLifeScore = 0;
-        public static string intFiveLifeScoreDate = "0";
+        public static string strFiveLifeScoreDate = "0";
         public static int intPracticeScore = 0;
-        public static string intPracticeScoreDate = "0";
+        public static string strPracticeScoreDate = "0";
         public static int intAnalysisHighScore = 0;
-        public static string intAnalysisHighScoreDate = "0";
+        public static string strAnalysisHighScoreDate = "0";
         public static int intAnswerSpeedHighScore = 1200; //lower is better
-        public static string intAnswerSpeedHighScoreDate = "0";
+        public static string strAnswerSpeedHighScoreDate = "0";
 
         public static string strScoreResetResult = "";
         public static int intAllCompletedTestsCount = 0;
@@ -1396,7 +1396,7 @@ namespace Android_AYP2
             else
             {
                 tboxTitle.Text = "Leaderboard";
-                f.showLeaderBoard(tboxSubtitle, tboxAllScores, tboxHits);
+                leaderboard.showLeaderBoard(tboxSubtitle, tboxAllScores, tboxHits);
             }
         }
 
@@ -1405,7 +1405,7 @@ namespace Android_AYP2
         {
             try
             {
-                f.getLeaderboard();
+                leaderboard.getLeaderboard();
 
                 if (intCurrentLayout == 1 && intScorePage >= 4)
                 {
@@ -1597,7 +1597,7 @@ namespace Android_AYP2
             adView.LoadAd(NewAdRequest());
         }
 
-        //Loads an interstitial; intlistener shows it once loaded and runs the queued task when it closes
+        //Loads an interstitial; interstitialListener shows it once loaded and runs the queued task when it closes
         private void CallInterstitial()
         {
             if (boolAdFree)
@@ -1609,14 +1609,14 @@ namespace Android_AYP2
             {
                 InterstitialAd interstitial = new InterstitialAd(this);
                 interstitial.AdUnitId = strInterstitialAdId;
-                interstitial.AdListener = intlistener;
-                intlistener.adInterstitial = interstitial;
+                interstitial.AdListener = interstitialListener;
+                interstitialListener.adInterstitial = interstitial;
                 interstitial.LoadAd(NewAdRequest());
             }
             catch
             {
                 //no ad: run the queued task at once
-                intlistener.RunNextTask();
+                interstitialListener.RunNextTask();
             }
         }
 
@@ -1746,7 +1746,7 @@ namespace Android_AYP2
         public static bool boolColorBlind = false;
 
         //guide title and insight of the latest result
-        public static string lblGuideTitle = "";
+        public static string strGuideTitle = "";
         public static string strInsightTitle = "";
         public static string strInsightMessage = "";
         public static int intCurrentResult = 0;
