@@ -373,8 +373,8 @@ namespace Android_AYP2
         /// </summary>
         private void changeNameButtonClick(object a, EventArgs b)
         {
-            Android.Content.ISharedPreferences UserID = Application.Context.GetSharedPreferences("UserData", FileCreationMode.Private);
-            string s = UserID.GetString("username", "");
+            Android.Content.ISharedPreferences userData = Application.Context.GetSharedPreferences("UserData", FileCreationMode.Private);
+            string s = userData.GetString("username", "");
 
             Android.App.AlertDialog.Builder alertbox = new Android.App.AlertDialog.Builder(this, Resource.Style.AlertDialogTheme);
             alertbox.SetTitle("Change Display Name");
@@ -395,7 +395,7 @@ namespace Android_AYP2
                     // An empty entry is saved as "Anonymous", so the stored name is never blank.
                     if (s.Length < 1) { s = "Anonymous"; }
 
-                    var e = UserID.Edit();
+                    var e = userData.Edit();
 
                     e.PutString("username", s);
                     e.Commit();
@@ -472,8 +472,8 @@ namespace Android_AYP2
 
             if (boolVibrationOn)
             {
-                var vibratorManager = (Vibrator)ApplicationContext.GetSystemService(Context.VibratorService);
-                vibratorManager.Vibrate(100);
+                var vibrator = (Vibrator)ApplicationContext.GetSystemService(Context.VibratorService);
+                vibrator.Vibrate(100);
             }
 
             saveOptions();

@@ -357,13 +357,13 @@ namespace Android_AYP2
 
 
 
-                TextView T1 = (TextView)FindViewById(Resource.Id.LayoutOfficialText);
-                TextView T2 = (TextView)FindViewById(Resource.Id.LayoutOfficialText2);
-                TextView T3 = (TextView)FindViewById(Resource.Id.LayoutOfficialText3);
+                TextView tboxOfficialText = (TextView)FindViewById(Resource.Id.LayoutOfficialText);
+                TextView tboxOfficialText2 = (TextView)FindViewById(Resource.Id.LayoutOfficialText2);
+                TextView tboxOfficialText3 = (TextView)FindViewById(Resource.Id.LayoutOfficialText3);
 
-                TextView TB1 = (TextView)FindViewById(Resource.Id.tboxSubOfficial);
-                TB1.Typeface = tfJulian;
-                T3.Typeface = T2.Typeface = T1.Typeface = tfJulian;
+                TextView tboxSubOfficial = (TextView)FindViewById(Resource.Id.tboxSubOfficial);
+                tboxSubOfficial.Typeface = tfJulian;
+                tboxOfficialText3.Typeface = tboxOfficialText2.Typeface = tboxOfficialText.Typeface = tfJulian;
 
 
 
@@ -536,8 +536,8 @@ namespace Android_AYP2
 
                 boolMultiplayer = false;
 
-            TextView T1 = (TextView)FindViewById(Resource.Id.tboxSubPractice);
-            T1.Typeface = tfJulian;
+            TextView tboxSubPractice = (TextView)FindViewById(Resource.Id.tboxSubPractice);
+            tboxSubPractice.Typeface = tfJulian;
 
             // The card number shown is 2 to 5 and the time limit is 0, 15 or 30 seconds, where 0
             // shows "OFF". The matching arrow is dimmed at each end of the range. Values in the

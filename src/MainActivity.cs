@@ -100,7 +100,7 @@ namespace Android_AYP2
             var btnChooseCalm = FindViewById<ImageView>(Resource.Id.btnChooseCalm);
             var btnChooseFocus = FindViewById<ImageView>(Resource.Id.btnChooseFocus);
             var btnChooseMindfulness = FindViewById<ImageView>(Resource.Id.btnChooseMindfulness);
-            var btnAbout = FindViewById<ImageView>(Resource.Id.btnPrivacyPolicy);
+            var btnPrivacyPolicy = FindViewById<ImageView>(Resource.Id.btnPrivacyPolicy);
             var btnContact = FindViewById<ImageView>(Resource.Id.btnContact);
 
             var btnPracticeTimeUp = FindViewById<ImageView>(Resource.Id.btnPracticeTimeUp);
